@@ -1,0 +1,173 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Fires guns in bursts and fires missiles, which home in on the tagged AI body while it is visible
+/// on screen.
+/// </summary>
+public class weapons : MonoBehaviour {
+
+    public Transform[] GunEnd_position;
+    public Transform Missile;
+
+    public GameObject Muzzle;
+
+    public float FireRate = 0.1f;
+    public float ForceShoot = 8000;
+    public float Missile_Shoot = 3500;
+
+    public float MuzzleLifeTime = 0.2f;
+
+    public bool FireC;
+
+    public Transform[] Missile_End_Position;
+    public Transform Missile_Object;
+    public GameObject Missile_Muzzle;
+    
+    public GameObject Shoot_Target;
+    public MeshRenderer bodyRenderer;
+
+    public static weapons instance;
+
+    float nxt, Next;
+
+    public BGSound Sound;
+	// Use this for initialization
+	void Start () {
+        // Sets the static instance to the latest started copy.
+        instance = this;
+        GameObject AI = GameObject.FindWithTag("AI_R");
+        bodyRenderer = AI.GetComponent<MeshRenderer>();
+        StartCoroutine("FindAi");
+        GameObject Fsound = GameObject.Find("forSound");
+        BGSound BGObj = Fsound.GetComponent<BGSound>();
+        Sound = BGObj;
+	}
+
+    /// <summary>
+    /// Looks up the AI body again every 0.3 seconds so that a respawned AI is targeted.
+    /// </summary>
+    IEnumerator FindAi()
+    {
+        while (true)
+        {
+            yield return new WaitForSeconds(0.3f);
+            GameObject AI = GameObject.FindWithTag("AI_R");
+            bodyRenderer = AI.GetComponent<MeshRenderer>();
+        }
+    }
+	
+	// Update is called once per frame
+	void Update () {
+        if(Shoot_Target == null)
+        {
+            GameObject AI = GameObject.FindWithTag("AI_R");
+            bodyRenderer = AI.GetComponent<MeshRenderer>();
+        }
+
+        if(FireC)
+        {
+            // Fires at most every 0.2 seconds; the FireRate field is not used here.
+            if (nxt <= Time.time)
+            {
+                nxt = Time.time + 0.2f;
+                Fire_Bullet();
+            }
+        }
+
+        // isVisible is true when any camera renders the mesh, so a target is set only when the AI
+        // is on screen.
+        if (bodyRenderer.isVisible)
+        {
+            Shoot_Target = bodyRenderer.gameObject;
+        }
+        else
+        {
+            Shoot_Target = null;
+        }
+	}
+
+    public void Fire_Bullet()
+    {
+        for (int i = 0; i < GunEnd_position.Length; i++)
+        {
+            GameObject Go = (GameObject)Instantiate(Muzzle, GunEnd_position[i].position, GunEnd_position[i].rotation);
+            Transform Missile_ = (Transform)Instantiate(Missile, GunEnd_position[i].position, GunEnd_position[i].rotation);
+
+            Sound.Fire_Gun();
+
+            if (Missile_.GetComponent<Rigidbody>())
+            {
+                Missile_.GetComponent<Rigidbody>().AddForce(GunEnd_position[i].forward * ForceShoot);
+                // Bullets are removed after 2 seconds whether or not they hit.
+                Destroy(Missile_.gameObject, 2);
+            }
+
+
+            if (Go)
+            {
+                Destroy(Go, MuzzleLifeTime);
+            }
+        }
+    }
+
+    public void Fire_On()
+    {
+        FireC = true;
+    }
+    public void Fire_OFF()
+    {
+        FireC = false;
+    }
+
+    public void Fire_Missile()
+    {
+        for (int i = 0; i < Missile_End_Position.Length; i++)
+        {
+            GameObject Go = (GameObject)Instantiate(Missile_Muzzle, Missile_End_Position[i].position, Missile_End_Position[i].rotation);
+            Sound.missile_Fire_Sound();
+            if (Go)
+            {
+                Destroy(Go, MuzzleLifeTime);
+            }
+        }
+        Debug.Log(Shoot_Target);
+        Transform Missile;
+            if (Shoot_Target != null)
+            {
+                for (int i = 0; i < Missile_End_Position.Length; i++)
+                {
+                    // The target is set on the prefab before cloning, so each copy carries it.
+                    Missile_Object.GetComponent<MissileShoot>().Target_AI = Shoot_Target;
+                    Missile = (Transform)Instantiate(Missile_Object, Missile_End_Position[i].position, Missile_End_Position[i].rotation);
+                }
+            }
+            else
+            {
+                for (int i = 0; i < Missile_End_Position.Length; i++)
+                {
+                    // Clears the target left on the prefab by an earlier shot.
+                    Missile_Object.GetComponent<MissileShoot>().Target_AI = null;
+                    Missile = (Transform)Instantiate(Missile_Object, Missile_End_Position[i].position, Missile_End_Position[i].rotation);
+                    // Untargeted missiles get a Rigidbody and are pushed straight ahead;
+                    // continuous collision detection keeps fast missiles from passing through
+                    // colliders.
+                    Missile.gameObject.AddComponent<Rigidbody>();
+                    if (Missile.GetComponent<Rigidbody>())
+                    {
+                        Missile.GetComponent<Rigidbody>().collisionDetectionMode = CollisionDetectionMode.Continuous;
+                        Missile.GetComponent<Rigidbody>().AddForce(Missile_End_Position[i].forward * Missile_Shoot);                        
+                    }                    
+                }
+            }
+    }
+    public void Missile_Fire()
+    {
+        if (Next <= Time.time)
+        {
+            // Missiles fire at most once every 1.3 seconds.
+            Next = Time.time + 1.3f;
+            Fire_Missile();
+        }
+    }
+}
