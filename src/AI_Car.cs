@@ -78,6 +78,7 @@ public class AI_Car : MonoBehaviour
         MyCarRB.centerOfMass = centerofMass1;
         GetPath();
         MyLastPosition = this.transform.position;
+        StartCoroutine("AccidentCheck");
         // Remembered so ResetMe can restart the route from the inspector-set waypoint rather than
         // from zero.
         DefaultValue = curentObj;

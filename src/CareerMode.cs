@@ -987,7 +987,7 @@ public class CareerMode : MonoBehaviour
 			forSound.AddComponent<AudioListener>();
 		}
 
-		GameObject Add = GameObject.Find ("forAdd");
+		GameObject Add = GameObject.Find ("Add");
 		if(Add)
 		{
 			GoogleMobileAdsDemoScript ads = Add.GetComponent<GoogleMobileAdsDemoScript>();

@@ -68,14 +68,14 @@ public class LanguageHandler : MonoBehaviour {
     /// </summary>
     public void ChineseSimplifiedClick() {
         FindSoundObj();
-        PlayerPrefs.SetInt("Localize_Language", 1);
+        PlayerPrefs.SetInt("Localize_Language", 2);
         ChangeLanguage();
         Languages.enabled = false;
     }
 
     public void ChineseTraditionalClick() {
         FindSoundObj();
-        PlayerPrefs.SetInt("Localize_Language", 2);
+        PlayerPrefs.SetInt("Localize_Language", 1);
         ChangeLanguage();
         Languages.enabled = false;
     }

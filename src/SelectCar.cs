@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Net.NetworkInformation;
 using UnityEngine;
 
@@ -114,5 +115,16 @@ public class SelectCar : MonoBehaviour
 		// Started by name, so it needs a coroutine called "checkInternetConnection2" on this
 		// component.
 		StartCoroutine ("checkInternetConnection2");
+	}
+
+	IEnumerator checkInternetConnection2 ()
+	{
+		// With a connection the "Add" object shows its rewarded video; without one nothing more.
+		if (Application.internetReachability != NetworkReachability.NotReachable) {
+			GameObject go = GameObject.Find ("Add");
+			if (go)
+				go.GetComponent<GoogleMobileAdsDemoScript> ().Show_R ();
+		}
+		yield break;
 	}
 }
