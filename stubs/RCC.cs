@@ -6,7 +6,7 @@ public class RCC_CarControllerV3 : MonoBehaviour
 {
     public enum WheelType { FWD, RWD, AWD }
 
-    public bool ABS = true, TCS = true;
+    public bool ABS, TCS = true;
     public WheelType _wheelTypeChoise = WheelType.RWD;
     public float boostInput = 1f, gasInput, engineTorque = 1200f, maxspeed = 60f, brakeTorque = 2000f;
     public bool isFlying;
