@@ -298,6 +298,12 @@ public class playarea : MonoBehaviour {
         PlayerPrefs.SetInt("Home", 1);
         // Restores time before leaving, because timeScale carries over between scenes.
         Time.timeScale = 1;
+        GameObject forSound = GameObject.Find("forSound");
+        if (forSound)
+        {
+            Destroy(FindObjectOfType<RCC_Camera>().gameObject.GetComponent<AudioListener>());
+            forSound.AddComponent<AudioListener>();
+        }
         GameObject ADObj = GameObject.Find("Add");
         if (ADObj)
         {
