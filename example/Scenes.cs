@@ -131,7 +131,10 @@ public static class Scenes
         Make("RCC Camera", null, null, typeof(Camera), typeof(RCC_Camera));
         Make("RCC Mobile Buttons", null, null, typeof(RCC_MobileButtons));
         var chosen = cars[Math.Min(PlayerPrefs.GetInt("UserCar"), cars.Length - 1)];
-        Make("Follow Camera", null, null, typeof(FolowCam)).GetComponent<FolowCam>().car = chosen.transform;
+        var follow = Make("Follow Camera", null, null, typeof(FolowCam)).GetComponent<FolowCam>();
+        follow.car = chosen.transform;
+        follow.distance = new Vector3(0, 3, -8);
+        follow.positiondamping = follow.rotationdamping = 5;
         Make("Map", null, null, typeof(MapSet)).GetComponent<MapSet>().CAR = chosen;
         var screen = Make("Screen", null, null, typeof(RectTransform)).GetComponent<RectTransform>();
         screen.sizeDelta = new Vector2(1920, 1080);
@@ -178,7 +181,6 @@ public static class Scenes
         var path = Make("AI Path").transform;
         for (int i = 0; i < 4; i++) Make("AI Point" + i, path).transform.position = new Vector3(200 + 20 * (i % 2), 0, 20 * (i / 2));
         var car = Make("AI Car", null, "AICar", typeof(Collider), typeof(Rigidbody), typeof(NavMeshAgent), typeof(AI_Car));
-        car.transform.position = new Vector3(200, 0, 0);
         var ai = car.GetComponent<AI_Car>();
         var wheels = new[] { "FL", "FR", "RL", "RR" }.Select(w => Make("AI Wheel " + w, car.transform, null, typeof(WheelCollider)).GetComponent<WheelCollider>()).ToArray();
         ai.FrontLeftWheel = wheels[0]; ai.FrontRightWheel = wheels[1];
@@ -191,6 +193,8 @@ public static class Scenes
         ai.Gun_EndPosition = Make("AI Gun End", car.transform).transform;
         ai.LookPlayer = Make("AI Turret", car.transform, null, typeof(LookPlayer)).GetComponent<LookPlayer>();
         ai.Body = Make("AI Body", car.transform, "AI_R", typeof(MeshRenderer), typeof(Body)).GetComponent<MeshRenderer>();
+        // Placed once its parts are on, so that they move with it.
+        car.transform.position = new Vector3(200, 0, 0);
     }
 
     static void Pedestrian<T>(string name, Vector3 at) where T : MonoBehaviour

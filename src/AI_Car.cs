@@ -307,6 +307,7 @@ public class AI_Car : MonoBehaviour
             var ZZ1 = System.Math.Round(MyLastPosition.z, 2);
             if (XX1 == XX && ZZ1 == ZZ)
             {
+                Reset = true;
                 ResetMe();
             }
 

@@ -113,6 +113,7 @@ public class CharacterWalking : MonoBehaviour {
             if (other.gameObject.tag == "UserCar")
             {
                 Walk = false;
+                MyLastPosition = transform.position;
                 // Each hit starts another AccidentCheck loop and none is stopped, so they build up
                 // across hits.
                 StartCoroutine("AccidentCheck");

@@ -114,6 +114,7 @@ public class CharacterWalkinggirl : MonoBehaviour
             if (other.gameObject.tag == "UserCar")
             {
                 Walk = false;
+                MyLastPosition = transform.position;
                 // Each hit starts another AccidentCheck loop and none is stopped, so they build up
                 // across hits.
                 StartCoroutine("AccidentCheck");
