@@ -11,7 +11,6 @@ namespace SmartLocalization
         public static LanguageManager Instance => instance ?? (instance = new LanguageManager());
 
         readonly Dictionary<string, string> texts = new Dictionary<string, string>();
-        public string CurrentCulture { get; private set; }
 
         LanguageManager() => ChangeLanguage("en-GB");
 
@@ -19,7 +18,6 @@ namespace SmartLocalization
         {
             string file = Path.Combine(System.AppContext.BaseDirectory, "Localization", cultureCode + ".txt");
             if (!File.Exists(file)) return;
-            CurrentCulture = cultureCode;
             texts.Clear();
             foreach (string line in File.ReadAllLines(file))
             {

@@ -71,9 +71,8 @@ namespace UnityEngine
     {
         public static Color color;
         public static readonly List<(Vector3 from, Vector3 to)> lines = new List<(Vector3, Vector3)>();
-        public static int spheres;
         public static void DrawLine(Vector3 from, Vector3 to) => lines.Add((from, to));
-        public static void DrawWireSphere(Vector3 center, float radius) => spheres++;
+        public static void DrawWireSphere(Vector3 center, float radius) { }
     }
 }
 
