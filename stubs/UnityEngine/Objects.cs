@@ -74,7 +74,6 @@ namespace UnityEngine
 
         public string tag = "Untagged";
         public Transform transform { get; private set; }
-        public GameObject gameObject => this;
 
         public GameObject(string name = "New Game Object", params Type[] components)
             : this(name, true, components.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform())
