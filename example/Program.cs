@@ -68,7 +68,7 @@ public static class Program
 
     static void Print()
     {
-        var objects = UnityEngine.Object.FindObjectsOfType<Component>().Select(c => c.gameObject).Distinct().ToList();
+        var names = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.name).ToList();
         Console.WriteLine($"scene {Application.loadedLevelName}, time scale {Time.timeScale}");
         Console.WriteLine("canvases: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Canvas>().Where(c => c.enabled).Select(c => c.name)));
         Console.WriteLine("labels: " + string.Join(" | ", UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.text != "").Select(t => t.name + ": " + t.text)));
@@ -85,7 +85,7 @@ public static class Program
         Console.WriteLine($"car {car.name} at {car.transform.position}, {rcc.speed:F0} km/h, flying {DriveMe.IsFlyCar}, " +
             $"ABS {rcc.ABS}, TCS {rcc.TCS}, drive {rcc._wheelTypeChoise}, torque {rcc.engineTorque}, max speed {rcc.maxspeed}");
         Console.WriteLine($"camera height {UnityEngine.Object.FindObjectOfType<RCC_Camera>().TPSHeight}, field of view " +
-            $"{GameObject.Find("Main Camera").GetComponent<Camera>().fieldOfView:F1}, bullets {objects.Count(o => o.name == "Bullet(Clone)")}, " +
-            $"missiles {objects.Count(o => o.name == "Missile(Clone)")}");
+            $"{GameObject.Find("Main Camera").GetComponent<Camera>().fieldOfView:F1}, bullets {names.Count(n => n == "Bullet(Clone)")}, " +
+            $"missiles {names.Count(n => n == "Missile(Clone)")}");
     }
 }

@@ -36,7 +36,6 @@ namespace UnityEngine
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
             }
-            else obj.destroyed = true;
         }
 
         public static void DontDestroyOnLoad(Object target)
