@@ -99,6 +99,7 @@ public class CareerMode : MonoBehaviour
 		TimesUpCanvas.enabled = false;
 
 
+		AudioListener.volume = 1;
 		CheckPoints();
 		VolumeONOFF ();
 
@@ -994,6 +995,7 @@ public class CareerMode : MonoBehaviour
 			ads.Show_I ();
 		}
 
+		Time.timeScale = 1;
 		Application.LoadLevel ("Splash");
 	}
 

@@ -24,6 +24,8 @@ public class Splash : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
+		// A game over mutes the listener, and its volume is global like the time scale.
+		AudioListener.volume = 1;
 
 
 		// "FCheck" is 0 only on first run; musicOnOff then flips music off and stores the result,

@@ -61,6 +61,7 @@ public class playarea : MonoBehaviour {
         pause.enabled = false;
         LowFuelAlert.enabled = false;
 
+        AudioListener.volume = 1;
         VolumeONOFF();
         VolumeONOFF1();
 
@@ -573,6 +574,7 @@ public class playarea : MonoBehaviour {
             Destroy(FindObjectOfType<RCC_Camera>().gameObject.GetComponent<AudioListener>());
             forSound.AddComponent<AudioListener>();
         }
+        Time.timeScale = 1;
         Application.LoadLevel("Main");
     }
 

@@ -248,7 +248,7 @@ public class CareerTests : GameTest
 
         ads.asked.Clear();
         Play(("ParkingPlace", 2)).CancleClick();
-        Assert.Equal("Splash", Application.loadedLevelName);
+        Assert.Equal(("Splash", 1f), (Application.loadedLevelName, Time.timeScale));
         Assert.Contains("interstitial", ads.asked);
 
         Play(("ParkingPlace", 2)).NoInternetOk();

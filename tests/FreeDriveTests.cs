@@ -240,5 +240,13 @@ public class FreeDriveTests : GameTest
         Assert.Equal("interstitial", Ads.asked.Last());
         Engine.Run(3);
         Assert.Equal(119, Area.TimeS);
+
+        Area.CancleClick();
+        Engine.Run(1.5f);
+        Assert.Equal((1f, 1f, 119), (Time.timeScale, AudioListener.volume, Area.TimeS));
+        Car.GetComponent<DriveMe>().kinematicss();
+        Area.HomeClick();
+        Engine.Frame();
+        Assert.Equal(1f, AudioListener.volume);
     }
 }

@@ -199,6 +199,12 @@ public class MenuTests : GameTest
         Engine.Frame();
         Assert.False(bg.TruckEngine.isPlaying);
         Assert.Equal(0.2f, bg.TruckEngine.pitch, 3);
+
+        Open("Main");
+        bg.EnginePlay();
+        Scenes.Car.GetComponent<Rigidbody>().velocity = Scenes.Car.transform.forward * (54 / 3.6f);
+        Engine.Run(0.1f);
+        Assert.Equal(0.2f, bg.TruckEngine.pitch, 3);
     }
 
     [Fact]
