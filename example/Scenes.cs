@@ -12,6 +12,8 @@ public static class Scenes
     public static readonly string[] Trucks = { "Truck1", "Truck2", "Truck3" };
     static readonly string[] CheckPointTags =
         { "CheckPoint", "RedCheckPoint", "GreenCheckPoint", "YellowCheckPoint", "BlueCheckPoint", "PinkCheckPoint" };
+    /// <summary>Each career level's target (CareerMode.Levels): its group holds that many checkpoints of each colour.</summary>
+    static readonly int[] Targets = { 5, 7, 9, 12, 15, 5, 7, 9, 12, 5, 5, 5, 7, 7, 10, 9, 8, 15, 15, 20, 25, 30, 30, 30, 40, 35, 35, 50, 35, 40 };
 
     /// <summary>A fresh start of the game: the engine cleared and the first scene, "Splash", loaded.</summary>
     public static void StartGame()
@@ -141,7 +143,8 @@ public static class Scenes
         var scale = Make("Fire Button", screen, null, typeof(RectTransform), typeof(BTScale)).GetComponent<BTScale>();
         scale.parentsize = screen; scale.realwidth = 100; scale.realheight = 100;
 
-        AiCar(bullet.transform, muzzle);
+        // The AI car's bullets are their own prefab, so that its shots and the player's can be told apart.
+        AiCar(Make("AI Bullet", prefabs.transform, "Bullet", typeof(Collider), typeof(Rigidbody)).transform, muzzle);
         Pedestrian<CharacterWalking>("Man", new Vector3(30, 0, 0));
         Pedestrian<CharacterWalkinggirl>("Girl", new Vector3(-30, 0, 0));
 
@@ -157,7 +160,7 @@ public static class Scenes
             {
                 var group = Make("Level" + level, mode.LevelCheckPoints).transform;
                 foreach (string tag in CheckPointTags)
-                    for (int i = 0; i < 5; i++)
+                    for (int i = 0; i < Targets[level - 1]; i++)
                         Make(tag + i, group, tag, typeof(Collider)).GetComponent<Collider>().isTrigger = true;
             }
             Fill(mode);
@@ -202,6 +205,8 @@ public static class Scenes
         var path = Make(name + " Path").transform;
         for (int i = 0; i < 3; i++) Make(name + " Point" + i, path).transform.position = at + new Vector3(10 * i, 0, 5 * (i % 2));
         var walker = Make(name, null, null, typeof(Collider), typeof(Animation), typeof(T));
+        walker.GetComponent<Collider>().isTrigger = true;
+        walker.GetComponent<Animation>().Play("C1");
         walker.transform.position = at;
         dynamic script = walker.GetComponent<T>();
         script.pathGroup = path;

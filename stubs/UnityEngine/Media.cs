@@ -1,5 +1,6 @@
 // Stand-in for the engine's sound, animation and rendering, kept plain: sources only remember whether
-// they play, animations their named states, renderers whether a camera sees them, Gizmos what it drew.
+// they play and how often they were started, animations their named states, renderers whether a
+// camera sees them, Gizmos what it drew.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,7 +11,9 @@ namespace UnityEngine
     {
         public float pitch = 1f;
         public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
+        /// <summary>How often it was started; the host reads it.</summary>
+        public int plays { get; private set; }
+        public void Play() { isPlaying = true; plays++; }
         public void Stop() => isPlaying = false;
     }
 
