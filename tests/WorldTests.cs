@@ -199,12 +199,12 @@ public class WorldTests : GameTest
         Engine.Frame();
         Assert.True(agent.enabled);
         Assert.Equal(car.transform.position, agent.destination);
-        Assert.Equal(0, Count("Bullet(Clone)"));
+        Assert.Equal(0, Count("AI Bullet(Clone)"));
         car.transform.position = spawn + new Vector3(10, 0, 0);
         Engine.Frame();
-        Assert.Equal(1, Count("Bullet(Clone)"));
+        Assert.Equal(1, Count("AI Bullet(Clone)"));
         Engine.Run(0.9f);
-        Assert.Equal(2, Count("Bullet(Clone)"));
+        Assert.Equal(2, Count("AI Bullet(Clone)"));
         var turret = ai.LookPlayer.transform;
         Assert.True(Vector3.Dot(turret.forward, (car.transform.position - turret.position).normalized) > 0.99f);
 
