@@ -125,7 +125,6 @@ public class AI_Car : MonoBehaviour
                 Agent.SetDestination(Target.transform.position);
                 GetSteerFor_Ai();
                 RunJeep();
-                M = 0;
             }
         }
 
@@ -206,6 +205,10 @@ public class AI_Car : MonoBehaviour
         {
             curentObj++;
 
+        }
+        if (curentObj >= path.Count)
+        {
+            curentObj = 0;
         }
 
         // Within 5 units the speed cap drops to TurnSpeed so the car can take the corner.
@@ -288,6 +291,8 @@ public class AI_Car : MonoBehaviour
            IsRunnable = true;
             Chase = true;
             Agent.enabled = false;
+            LifeAI = 100;
+            Demage = 25;
         }
     }
 
@@ -349,8 +354,8 @@ public class AI_Car : MonoBehaviour
             Invoke("ResetMe", 0.1f);
         }else if(collision.collider.tag == "Bullet")
         {
-            // Demage starts at 25 in Start, so 25 bullet hits bring LifeAI to 0 and reset the car;
-            // Demage is not restored on reset.
+            // Demage starts at 25 in Start and ResetMe, so 25 bullet hits bring LifeAI to 0 and reset
+            // the car.
             this.Demage -= 1;
             this.LifeAI = Demage;
             Debug.Log(LifeAI);

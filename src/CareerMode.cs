@@ -558,7 +558,7 @@ public class CareerMode : MonoBehaviour
 			TargetCP = 35;
 			timer = 0;
 			StartCoroutine ("gotimer1");
-			GetComponent<GameOver>().TimeOn = true;
+			GetComponent<GameOver>().TimeOn = false;
 			GetComponent<GameOver>().starscore = 500;
 		}
 		else if(LevelNo == 27)
@@ -935,7 +935,7 @@ public class CareerMode : MonoBehaviour
 		{
 			Auto.texture = none;
 			PlayerPrefs.SetInt ("auto0", 2);
-			PlayerPrefs.SetInt ("rear0", 0);
+			PlayerPrefs.SetInt ("rear0", 2);
 			UserCarScript._wheelTypeChoise = RCC_CarControllerV3.WheelType.FWD;
 		} 
 		else if (autoonoff == 2) 
@@ -1132,6 +1132,7 @@ public class CareerMode : MonoBehaviour
 			forSound.AddComponent<AudioListener>();
 		}
 
+		Time.timeScale = 1;
 		Application.LoadLevel ("Mode");
 	}
 	public void RetryClick()
@@ -1143,11 +1144,12 @@ public class CareerMode : MonoBehaviour
 			forSound.AddComponent<AudioListener>();
 		}
 
-		// At level 30 nothing happens. Otherwise ParkingPlace is lowered by one before the reload,
-		// and the reloaded Start uses that value; for example, 12 is saved as 11.
+		// At level 30 the same level reloads. Otherwise ParkingPlace is lowered by one before the
+		// reload, and the reloaded Start uses that value; for example, 12 is saved as 11.
 		int RetryValue = PlayerPrefs.GetInt ("ParkingPlace");
 		if(RetryValue == 30)
 		{
+		Application.LoadLevel("CareerMode");
 		return;
 		}
 		PlayerPrefs.SetInt ("ParkingPlace", RetryValue - 1);

@@ -84,6 +84,7 @@ public class CharacterWalking : MonoBehaviour {
         this.GetComponent<Animation>().Stop("death");
         Walk = true;
         Reset = true;
+        StopCoroutine("AccidentCheck");
     }
     
     IEnumerator AccidentCheck()
@@ -114,8 +115,7 @@ public class CharacterWalking : MonoBehaviour {
             {
                 Walk = false;
                 MyLastPosition = transform.position;
-                // Each hit starts another AccidentCheck loop and none is stopped, so they build up
-                // across hits.
+                // Each hit starts an AccidentCheck loop, and ResetMe stops it, so one runs at a time.
                 StartCoroutine("AccidentCheck");
                 this.GetComponent<Animation>().Stop("C1");
                 this.GetComponent<Animation>().Play("death");

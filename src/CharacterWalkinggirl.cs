@@ -85,6 +85,7 @@ public class CharacterWalkinggirl : MonoBehaviour
         this.GetComponent<Animation>().Stop("death");
         Walk = true;
         Reset = true;
+        StopCoroutine("AccidentCheck");
     }
 
     IEnumerator AccidentCheck()
@@ -115,8 +116,7 @@ public class CharacterWalkinggirl : MonoBehaviour
             {
                 Walk = false;
                 MyLastPosition = transform.position;
-                // Each hit starts another AccidentCheck loop and none is stopped, so they build up
-                // across hits.
+                // Each hit starts an AccidentCheck loop, and ResetMe stops it, so one runs at a time.
                 StartCoroutine("AccidentCheck");
                 this.GetComponent<Animation>().Stop("C1");
                 this.GetComponent<Animation>().Play("death");

@@ -145,7 +145,8 @@ public class DriveMe : MonoBehaviour
     public void BusterStart()
     {
         // Started by name so it can be stopped by name; calling this again while a boost runs
-        // starts a second timer.
+        // stops the first timer, so the boost lasts 10 seconds from the last call.
+        StopCoroutine("BusterOff");
         StartCoroutine("BusterOff");
         foreach (GameObject obj in particle)
         {
@@ -274,11 +275,11 @@ public class DriveMe : MonoBehaviour
     /// </summary>
     private void WheelCheck()
     {
-        // The || operator stops at the first wheel that touches ground, so the hits for the
-        // remaining wheels keep earlier values. The tag test below reads all four hits.
-        if (FrontLeftWheel.GetGroundHit(out WheelHitFL) || FrontRightWheel.GetGroundHit(out WheelHitFR) || RearLeftWheel.GetGroundHit(out WheelHitRL) || RearRightWheel.GetGroundHit(out WheelHitRR))
+        // The | operator asks all four wheels, so each hit is this frame's; a wheel in the air has
+        // no collider.
+        if (FrontLeftWheel.GetGroundHit(out WheelHitFL) | FrontRightWheel.GetGroundHit(out WheelHitFR) | RearLeftWheel.GetGroundHit(out WheelHitRL) | RearRightWheel.GetGroundHit(out WheelHitRR))
         {
-            if (WheelHitFL.collider.gameObject.tag == "CITY" || WheelHitFR.collider.gameObject.tag == "CITY" || WheelHitRL.collider.gameObject.tag == "CITY" || WheelHitRR.collider.gameObject.tag == "CITY")
+            if (WheelHitFL.collider?.gameObject.tag == "CITY" || WheelHitFR.collider?.gameObject.tag == "CITY" || WheelHitRL.collider?.gameObject.tag == "CITY" || WheelHitRR.collider?.gameObject.tag == "CITY")
             {
                 foreach (GameObject obj in particle)
                 {

@@ -87,6 +87,7 @@ public class MissileShoot : MonoBehaviour {
 			Sound.Expode();
             GameObject newExplosion = Instantiate(Explose, pos, rot) as GameObject;
             Destroy(this.gameObject);
+            Destroy(newExplosion, 1.2f);
 
         } else if (collision.collider.tag == "Meatal") {
             ContactPoint point = collision.contacts[0];

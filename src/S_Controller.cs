@@ -24,10 +24,9 @@ public class S_Controller : MonoBehaviour
 	{
 		int sound2 = PlayerPrefs.GetInt ("sound2");
 		// "sound2" equal to 1 means sound effects are muted, so the click effect is skipped.
-		if (sound2 != 1) {
+		if (sound2 != 1 && GameObject.Find ("forSound")) {
       
-			// Unlike Splash.ClickSound, nothing here guards a missing "forSound" object or
-			// BGSound.
+			// Like Splash.ClickSound, a missing "forSound" object skips the click effect.
 			GameObject sounds = GameObject.Find ("forSound");
 			BGSound audio = sounds.GetComponent<BGSound> ();
 			audio.BTEffect ();
@@ -41,7 +40,7 @@ public class S_Controller : MonoBehaviour
 	public void acceleration ()
 	{
 		int sound2 = PlayerPrefs.GetInt ("sound2");
-		if (sound2 != 1) {
+		if (sound2 != 1 && GameObject.Find ("forSound")) {
        
 			GameObject sounds = GameObject.Find ("forSound");
 			BGSound audio = sounds.GetComponent<BGSound> ();
@@ -56,7 +55,7 @@ public class S_Controller : MonoBehaviour
 	public void joystick ()
 	{
 		int sound2 = PlayerPrefs.GetInt ("sound2");
-		if (sound2 != 1) {
+		if (sound2 != 1 && GameObject.Find ("forSound")) {
         
 			GameObject sounds = GameObject.Find ("forSound");
 			BGSound audio = sounds.GetComponent<BGSound> ();
@@ -72,7 +71,7 @@ public class S_Controller : MonoBehaviour
 	public void wheel ()
 	{
 		int sound2 = PlayerPrefs.GetInt ("sound2");
-		if (sound2 != 1) {
+		if (sound2 != 1 && GameObject.Find ("forSound")) {
        
 			GameObject sounds = GameObject.Find ("forSound");
 			BGSound audio = sounds.GetComponent<BGSound> ();
@@ -88,7 +87,7 @@ public class S_Controller : MonoBehaviour
 	{
 		
 		int sound2 = PlayerPrefs.GetInt ("sound2");
-		if (sound2 != 1) {
+		if (sound2 != 1 && GameObject.Find ("forSound")) {
     
 			GameObject sounds = GameObject.Find ("forSound");
 			BGSound audio = sounds.GetComponent<BGSound> ();

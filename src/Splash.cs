@@ -358,9 +358,10 @@ public class Splash : MonoBehaviour
 		PlayerPrefs.SetInt ("Rate", PlayerPrefs.GetInt ("Rate") + 1);
 
 		GameObject go = GameObject.Find ("Add");
-		// No null checks here, unlike the other "Add" lookups.
-		GoogleMobileAdsDemoScript script = go.GetComponent<GoogleMobileAdsDemoScript> ();
-		script.RateUsLink ();
+		if (go) {
+			GoogleMobileAdsDemoScript script = go.GetComponent<GoogleMobileAdsDemoScript> ();
+			script.RateUsLink ();
+		}
 		RateAlert.enabled = false;
 	}
 

@@ -537,7 +537,7 @@ public class playarea : MonoBehaviour {
             Auto.texture = none;
             PlayerPrefs.SetInt("auto0", 2);
             //REAR
-            PlayerPrefs.SetInt("rear0", 0);
+            PlayerPrefs.SetInt("rear0", 2);
             rcc._wheelTypeChoise = RCC_CarControllerV3.WheelType.FWD;
         }
         else if (FX == 2)

@@ -37,7 +37,7 @@ public class weapons : MonoBehaviour {
         // Sets the static instance to the latest started copy.
         instance = this;
         GameObject AI = GameObject.FindWithTag("AI_R");
-        bodyRenderer = AI.GetComponent<MeshRenderer>();
+        if (AI) bodyRenderer = AI.GetComponent<MeshRenderer>();
         StartCoroutine("FindAi");
         GameObject Fsound = GameObject.Find("forSound");
         BGSound BGObj = Fsound.GetComponent<BGSound>();
@@ -53,7 +53,7 @@ public class weapons : MonoBehaviour {
         {
             yield return new WaitForSeconds(0.3f);
             GameObject AI = GameObject.FindWithTag("AI_R");
-            bodyRenderer = AI.GetComponent<MeshRenderer>();
+            if (AI) bodyRenderer = AI.GetComponent<MeshRenderer>();
         }
     }
 	
@@ -62,7 +62,7 @@ public class weapons : MonoBehaviour {
         if(Shoot_Target == null)
         {
             GameObject AI = GameObject.FindWithTag("AI_R");
-            bodyRenderer = AI.GetComponent<MeshRenderer>();
+            if (AI) bodyRenderer = AI.GetComponent<MeshRenderer>();
         }
 
         if(FireC)
@@ -76,8 +76,8 @@ public class weapons : MonoBehaviour {
         }
 
         // isVisible is true when any camera renders the mesh, so a target is set only when the AI
-        // is on screen.
-        if (bodyRenderer.isVisible)
+        // is on screen; with no AI body there is no target.
+        if (bodyRenderer && bodyRenderer.isVisible)
         {
             Shoot_Target = bodyRenderer.gameObject;
         }

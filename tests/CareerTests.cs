@@ -49,7 +49,7 @@ public class CareerTests : GameTest
         Assert.Equal(7, c.TargetCP);
 
         c.ChooseLevelBack();
-        Assert.Equal("Mode", Application.loadedLevelName);
+        Assert.Equal(("Mode", 1f), (Application.loadedLevelName, Time.timeScale));
     }
 
     [Fact]

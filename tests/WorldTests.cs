@@ -65,6 +65,16 @@ public class WorldTests : GameTest
         car.SendMessage("OnCollisionEnter", new Collision(car.GetComponent<Collider>(), City, car.transform.position, Vector3.up));
         Assert.False(DriveMe.IsFlyCar);
         Assert.Equal(-1, wings.speed);
+
+        area.PlaneClick();
+        Engine.Run(1.6f);
+        drive.FrontLeftWheel.ground = GameObject.Find("AI Car").GetComponent<Collider>();
+        Engine.Frame();
+        Assert.True(DriveMe.IsFlyCar);
+        drive.FrontLeftWheel.ground = null;
+        drive.RearRightWheel.ground = City;
+        Engine.Frame();
+        Assert.False(DriveMe.IsFlyCar);
     }
 
     [Fact]
@@ -131,6 +141,11 @@ public class WorldTests : GameTest
         Assert.Equal(4, Count("Bullet(Clone)"));
         Engine.Run(2);
         Assert.Equal(0, Count("Bullet(Clone)"));
+
+        UnityEngine.Object.Destroy(GameObject.Find("AI Car"));
+        area.Fire_On();
+        Engine.Run(0.4f);
+        Assert.Equal(4, Count("Bullet(Clone)"));
     }
 
     [Fact]
@@ -224,10 +239,22 @@ public class WorldTests : GameTest
         HitBy(fire.Missile);
         Engine.Run(0.2f);
         Assert.Equal(spawn, go.transform.position);
-
         go.transform.position = away;
+        HitBy(fire.Missile);
+        Engine.Run(0.2f);
+        Assert.Equal(away, go.transform.position);
+
         Engine.Run(20);
         Assert.Equal(spawn, go.transform.position);
+
+        Open("Main", ("UserCar", 1));
+        go = GameObject.Find("AI Car");
+        Scenes.Car.transform.position = spawn + new Vector3(1, 0, 0);
+        Engine.Run(0.4f);
+        Scenes.Car.transform.position = spawn + new Vector3(100, 0, 0);
+        go.transform.position = away;
+        Engine.Frame();
+        Assert.Equal((spawn, 0), (go.transform.position, go.GetComponent<AI_Car>().curentObj));
     }
 
     [Fact]
