@@ -193,8 +193,7 @@ public class DriveMe : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        GameObject sound = GameObject.Find("forSound");
-        if (sound) sound.GetComponent<BGSound>().CurentSpeed = RCCV3.speed;
+        if (BGSound.Instance) BGSound.Instance.CurentSpeed = RCCV3.speed;
         if (!IsFlyCar)
         {
             // IsMainFan is set when the main fan is destroyed, and it blocks any further take-off.

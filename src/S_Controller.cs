@@ -24,12 +24,14 @@ public class S_Controller : MonoBehaviour
 	{
 		int sound2 = PlayerPrefs.GetInt ("sound2");
 		// "sound2" equal to 1 means sound effects are muted, so the click effect is skipped.
-		if (sound2 != 1 && GameObject.Find ("forSound")) {
+		if (sound2 != 1) {
       
 			// Like Splash.ClickSound, a missing "forSound" object skips the click effect.
 			GameObject sounds = GameObject.Find ("forSound");
-			BGSound audio = sounds.GetComponent<BGSound> ();
-			audio.BTEffect ();
+			if (sounds) {
+				BGSound audio = sounds.GetComponent<BGSound> ();
+				audio.BTEffect ();
+			}
 		}
 		PlayerPrefs.SetInt ("Input_Controllers",1);
 		PlayerPrefs.SetInt ("Controller",1);
@@ -40,11 +42,13 @@ public class S_Controller : MonoBehaviour
 	public void acceleration ()
 	{
 		int sound2 = PlayerPrefs.GetInt ("sound2");
-		if (sound2 != 1 && GameObject.Find ("forSound")) {
+		if (sound2 != 1) {
        
 			GameObject sounds = GameObject.Find ("forSound");
-			BGSound audio = sounds.GetComponent<BGSound> ();
-			audio.BTEffect ();
+			if (sounds) {
+				BGSound audio = sounds.GetComponent<BGSound> ();
+				audio.BTEffect ();
+			}
 		}
 		PlayerPrefs.SetInt ("Input_Controllers",2);
 		PlayerPrefs.SetInt ("Controller",2);
@@ -55,11 +59,13 @@ public class S_Controller : MonoBehaviour
 	public void joystick ()
 	{
 		int sound2 = PlayerPrefs.GetInt ("sound2");
-		if (sound2 != 1 && GameObject.Find ("forSound")) {
+		if (sound2 != 1) {
         
 			GameObject sounds = GameObject.Find ("forSound");
-			BGSound audio = sounds.GetComponent<BGSound> ();
-			audio.BTEffect ();
+			if (sounds) {
+				BGSound audio = sounds.GetComponent<BGSound> ();
+				audio.BTEffect ();
+			}
 		}
 		// Only "Input_Controllers" is written here; "Controller" keeps whatever an earlier choice
 		// stored.
@@ -71,11 +77,13 @@ public class S_Controller : MonoBehaviour
 	public void wheel ()
 	{
 		int sound2 = PlayerPrefs.GetInt ("sound2");
-		if (sound2 != 1 && GameObject.Find ("forSound")) {
+		if (sound2 != 1) {
        
 			GameObject sounds = GameObject.Find ("forSound");
-			BGSound audio = sounds.GetComponent<BGSound> ();
-			audio.BTEffect ();
+			if (sounds) {
+				BGSound audio = sounds.GetComponent<BGSound> ();
+				audio.BTEffect ();
+			}
 		}
 		PlayerPrefs.SetInt ("Input_Controllers",0);
 		PlayerPrefs.SetInt ("Controller",0);
@@ -87,11 +95,13 @@ public class S_Controller : MonoBehaviour
 	{
 		
 		int sound2 = PlayerPrefs.GetInt ("sound2");
-		if (sound2 != 1 && GameObject.Find ("forSound")) {
+		if (sound2 != 1) {
     
 			GameObject sounds = GameObject.Find ("forSound");
-			BGSound audio = sounds.GetComponent<BGSound> ();
-			audio.BTEffect ();
+			if (sounds) {
+				BGSound audio = sounds.GetComponent<BGSound> ();
+				audio.BTEffect ();
+			}
 		}
 
 		this.ControllerCanvas.enabled = false;
