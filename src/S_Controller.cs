@@ -1,7 +1,4 @@
-using System.Net.NetworkInformation;
 using UnityEngine;
-
-using UnityEngine.Windows;
 
 /// <summary>
 /// Chooser that writes the selected control scheme to "Input_Controllers" and hides its canvas;

@@ -1,8 +1,5 @@
 using System.Collections;
-using System.Net.NetworkInformation;
 using UnityEngine;
-
-using UnityEngine.Windows;
 
 
 /// <summary>

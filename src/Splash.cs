@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using System.Collections;
-using System.Net.NetworkInformation;
 using UnityEngine;
-
-using UnityEngine.Windows;
 using UnityEngine.UI;
 
 public class Splash : MonoBehaviour

@@ -1,7 +1,4 @@
-using System.Net.NetworkInformation;
 using UnityEngine;
-
-using UnityEngine.Windows;
 
 /// <summary>
 /// Makes a wheel mesh follow its WheelCollider's steering and spin.

@@ -91,5 +91,3 @@ namespace UnityEngine.AI
         }
     }
 }
-
-namespace UnityEngine.Windows { }
