@@ -335,7 +335,7 @@ public class AI_Car : MonoBehaviour
         Flash = Instantiate(Muzzle, Gun_EndPosition.position, Gun_EndPosition.rotation);
 
         Transform tmpRocket;
-        tmpRocket = (Transform)Instantiate(Bullet.transform, Gun_EndPosition.position, Gun_EndPosition.rotation);
+        tmpRocket = Instantiate(Bullet.transform, Gun_EndPosition.position, Gun_EndPosition.rotation);
 
         if (tmpRocket.GetComponent<Rigidbody>())
 

@@ -51,7 +51,7 @@ public class MissileShoot : MonoBehaviour {
             // Aligns the explosion's up axis with the surface normal at the first contact.
             Quaternion rot = Quaternion.FromToRotation(Vector3.up, contact.normal);
             Vector3 pos = contact.point;
-            GameObject newExplosion = Instantiate(Explose, pos, rot) as GameObject;
+            GameObject newExplosion = Instantiate(Explose, pos, rot);
             Destroy(this.gameObject);
             Destroy(newExplosion, 1.5f);
 
@@ -59,7 +59,7 @@ public class MissileShoot : MonoBehaviour {
             GameObject instance;
             Transform carposition = collision.gameObject.transform;
             // Places the copy at the struck car's position and rotation.
-            instance = Instantiate(Car_Prefab, carposition.position, carposition.rotation) as GameObject;
+            instance = Instantiate(Car_Prefab, carposition.position, carposition.rotation);
             instance.SetActive(true);
 
 
@@ -75,7 +75,7 @@ public class MissileShoot : MonoBehaviour {
             ContactPoint contact = collision.contacts[0];
             Quaternion rot = Quaternion.FromToRotation(Vector3.up, contact.normal);
             Vector3 pos = contact.point;
-            GameObject newExplosion = Instantiate(Explose, pos, rot) as GameObject;
+            GameObject newExplosion = Instantiate(Explose, pos, rot);
             Destroy(this.gameObject);
             Destroy(newExplosion, 1.2f);
 
@@ -85,7 +85,7 @@ public class MissileShoot : MonoBehaviour {
             Quaternion rot = Quaternion.FromToRotation(Vector3.up, contact.normal);
             Vector3 pos = contact.point;
 			Sound.Expode();
-            GameObject newExplosion = Instantiate(Explose, pos, rot) as GameObject;
+            GameObject newExplosion = Instantiate(Explose, pos, rot);
             Destroy(this.gameObject);
             Destroy(newExplosion, 1.2f);
 
@@ -95,7 +95,7 @@ public class MissileShoot : MonoBehaviour {
             Quaternion rot = Quaternion.FromToRotation(Vector3.up, contact.normal);
             Vector3 pos = contact.point;
 			Sound.Expode();
-            GameObject newExplosion = Instantiate(Explose, pos, rot) as GameObject;
+            GameObject newExplosion = Instantiate(Explose, pos, rot);
             Destroy(this.gameObject);
             Destroy(newExplosion, 1.2f);
         }

@@ -91,8 +91,8 @@ public class weapons : MonoBehaviour {
     {
         for (int i = 0; i < GunEnd_position.Length; i++)
         {
-            GameObject Go = (GameObject)Instantiate(Muzzle, GunEnd_position[i].position, GunEnd_position[i].rotation);
-            Transform Missile_ = (Transform)Instantiate(Missile, GunEnd_position[i].position, GunEnd_position[i].rotation);
+            GameObject Go = Instantiate(Muzzle, GunEnd_position[i].position, GunEnd_position[i].rotation);
+            Transform Missile_ = Instantiate(Missile, GunEnd_position[i].position, GunEnd_position[i].rotation);
 
             Sound.Fire_Gun();
 
@@ -124,7 +124,7 @@ public class weapons : MonoBehaviour {
     {
         for (int i = 0; i < Missile_End_Position.Length; i++)
         {
-            GameObject Go = (GameObject)Instantiate(Missile_Muzzle, Missile_End_Position[i].position, Missile_End_Position[i].rotation);
+            GameObject Go = Instantiate(Missile_Muzzle, Missile_End_Position[i].position, Missile_End_Position[i].rotation);
             Sound.missile_Fire_Sound();
             if (Go)
             {
@@ -139,7 +139,7 @@ public class weapons : MonoBehaviour {
                 {
                     // The target is set on the prefab before cloning, so each copy carries it.
                     Missile_Object.GetComponent<MissileShoot>().Target_AI = Shoot_Target;
-                    Missile = (Transform)Instantiate(Missile_Object, Missile_End_Position[i].position, Missile_End_Position[i].rotation);
+                    Missile = Instantiate(Missile_Object, Missile_End_Position[i].position, Missile_End_Position[i].rotation);
                 }
             }
             else
@@ -148,7 +148,7 @@ public class weapons : MonoBehaviour {
                 {
                     // Clears the target left on the prefab by an earlier shot.
                     Missile_Object.GetComponent<MissileShoot>().Target_AI = null;
-                    Missile = (Transform)Instantiate(Missile_Object, Missile_End_Position[i].position, Missile_End_Position[i].rotation);
+                    Missile = Instantiate(Missile_Object, Missile_End_Position[i].position, Missile_End_Position[i].rotation);
                     // Untargeted missiles get a Rigidbody and are pushed straight ahead;
                     // continuous collision detection keeps fast missiles from passing through
                     // colliders.
