@@ -331,11 +331,9 @@ public class AI_Car : MonoBehaviour
 
     public void Ai_Fire()
     {
-        GameObject Flash;
-        Flash = Instantiate(Muzzle, Gun_EndPosition.position, Gun_EndPosition.rotation);
+        GameObject Flash = Instantiate(Muzzle, Gun_EndPosition.position, Gun_EndPosition.rotation);
 
-        Transform tmpRocket;
-        tmpRocket = Instantiate(Bullet.transform, Gun_EndPosition.position, Gun_EndPosition.rotation);
+        Transform tmpRocket = Instantiate(Bullet.transform, Gun_EndPosition.position, Gun_EndPosition.rotation);
 
         if (tmpRocket.GetComponent<Rigidbody>())
 

@@ -46,7 +46,6 @@ public class MissileShoot : MonoBehaviour {
     void OnCollisionEnter(Collision collision) {
         if (collision.collider.tag == "Road" || collision.collider.tag == "CITY") {
 			Sound.Expode();
-            ContactPoint point = collision.contacts[0];
             ContactPoint contact = collision.contacts[0];
             // Aligns the explosion's up axis with the surface normal at the first contact.
             Quaternion rot = Quaternion.FromToRotation(Vector3.up, contact.normal);
@@ -56,10 +55,9 @@ public class MissileShoot : MonoBehaviour {
             Destroy(newExplosion, 1.5f);
 
         } else if (collision.collider.tag == "AICar") {
-            GameObject instance;
             Transform carposition = collision.gameObject.transform;
             // Places the copy at the struck car's position and rotation.
-            instance = Instantiate(Car_Prefab, carposition.position, carposition.rotation);
+            GameObject instance = Instantiate(Car_Prefab, carposition.position, carposition.rotation);
             instance.SetActive(true);
 
 
@@ -71,7 +69,6 @@ public class MissileShoot : MonoBehaviour {
             // Clears the shared target, so the next shot needs a new one.
             weapons.instance.Shoot_Target = null;
 
-            ContactPoint point = collision.contacts[0];
             ContactPoint contact = collision.contacts[0];
             Quaternion rot = Quaternion.FromToRotation(Vector3.up, contact.normal);
             Vector3 pos = contact.point;
@@ -80,7 +77,6 @@ public class MissileShoot : MonoBehaviour {
             Destroy(newExplosion, 1.2f);
 
         } else if (collision.collider.tag == "Untagged") {
-            ContactPoint point = collision.contacts[0];
             ContactPoint contact = collision.contacts[0];
             Quaternion rot = Quaternion.FromToRotation(Vector3.up, contact.normal);
             Vector3 pos = contact.point;
@@ -90,7 +86,6 @@ public class MissileShoot : MonoBehaviour {
             Destroy(newExplosion, 1.2f);
 
         } else if (collision.collider.tag == "Meatal") {
-            ContactPoint point = collision.contacts[0];
             ContactPoint contact = collision.contacts[0];
             Quaternion rot = Quaternion.FromToRotation(Vector3.up, contact.normal);
             Vector3 pos = contact.point;

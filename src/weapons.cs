@@ -40,8 +40,7 @@ public class weapons : MonoBehaviour {
         if (AI) bodyRenderer = AI.GetComponent<MeshRenderer>();
         StartCoroutine("FindAi");
         GameObject Fsound = GameObject.Find("forSound");
-        BGSound BGObj = Fsound.GetComponent<BGSound>();
-        Sound = BGObj;
+        Sound = Fsound.GetComponent<BGSound>();
 	}
 
     /// <summary>
@@ -132,14 +131,13 @@ public class weapons : MonoBehaviour {
             }
         }
         Debug.Log(Shoot_Target);
-        Transform Missile;
             if (Shoot_Target != null)
             {
                 for (int i = 0; i < Missile_End_Position.Length; i++)
                 {
                     // The target is set on the prefab before cloning, so each copy carries it.
                     Missile_Object.GetComponent<MissileShoot>().Target_AI = Shoot_Target;
-                    Missile = Instantiate(Missile_Object, Missile_End_Position[i].position, Missile_End_Position[i].rotation);
+                    Instantiate(Missile_Object, Missile_End_Position[i].position, Missile_End_Position[i].rotation);
                 }
             }
             else
@@ -148,15 +146,15 @@ public class weapons : MonoBehaviour {
                 {
                     // Clears the target left on the prefab by an earlier shot.
                     Missile_Object.GetComponent<MissileShoot>().Target_AI = null;
-                    Missile = Instantiate(Missile_Object, Missile_End_Position[i].position, Missile_End_Position[i].rotation);
+                    Transform missile = Instantiate(Missile_Object, Missile_End_Position[i].position, Missile_End_Position[i].rotation);
                     // Untargeted missiles get a Rigidbody and are pushed straight ahead;
                     // continuous collision detection keeps fast missiles from passing through
                     // colliders.
-                    Missile.gameObject.AddComponent<Rigidbody>();
-                    if (Missile.GetComponent<Rigidbody>())
+                    missile.gameObject.AddComponent<Rigidbody>();
+                    if (missile.GetComponent<Rigidbody>())
                     {
-                        Missile.GetComponent<Rigidbody>().collisionDetectionMode = CollisionDetectionMode.Continuous;
-                        Missile.GetComponent<Rigidbody>().AddForce(Missile_End_Position[i].forward * Missile_Shoot);                        
+                        missile.GetComponent<Rigidbody>().collisionDetectionMode = CollisionDetectionMode.Continuous;
+                        missile.GetComponent<Rigidbody>().AddForce(Missile_End_Position[i].forward * Missile_Shoot);                        
                     }                    
                 }
             }
