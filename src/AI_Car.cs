@@ -53,15 +53,15 @@ public class AI_Car : MonoBehaviour
     public bool Reset = true;
     float Distance;
     public float radius = 30f;
-    bool Chase = true;
+    bool Patrol = true;
 
     public LookPlayer LookPlayer;
-    float nxt = 0;
+    float nextFire = 0;
 
     public MeshRenderer Body;
     public int Demage =10;
 
-    int M = 0;
+    int ChaseMarker = 0;
     public int LifeAI = 0;
     // Use this for initialization
     void Start()
@@ -92,21 +92,21 @@ public class AI_Car : MonoBehaviour
         // stops it flipping between chase and patrol every frame.
         if (Distance <= 40)
         {         
-                Chase = false;
+                Patrol = false;
             Agent.enabled = true;
-            // M is 5 once the player has come close; only then does dropping past 75 units trigger
-            // a single reset, after which M becomes 1000 so it does not repeat.
-            M = 5;
+            // ChaseMarker is 5 once the player has come close; only then does dropping past 75 units
+            // trigger a single reset, after which ChaseMarker becomes 1000 so it does not repeat.
+            ChaseMarker = 5;
         }
         else  if(Distance >= 75)
         {
-            Chase = true;
+            Patrol = true;
             Agent.enabled = false;
-            if (M == 5)
+            if (ChaseMarker == 5)
             {
                 Reset = true;
                 ResetMe();
-                M = 1000;
+                ChaseMarker = 1000;
             }
         }
         // Started every frame, so many half-second timers run at once; each just rechecks the
@@ -114,12 +114,12 @@ public class AI_Car : MonoBehaviour
         StartCoroutine("Set_Target");
         if (IsRunnable)
         {
-           if (Chase)
+           if (Patrol)
            {
                 GetSteer();
                 RunJeep();
            }
-            else if(!Chase)
+            else if(!Patrol)
             {
                 Agent.enabled = true;
                 Agent.SetDestination(Target.transform.position);
@@ -129,17 +129,17 @@ public class AI_Car : MonoBehaviour
         }
 
         // Fires only while chasing and the player is between 2 and 25 units away, at most once per
-        // 0.5 s as timed by nxt.
-        if (!Chase)
+        // 0.5 s as timed by nextFire.
+        if (!Patrol)
         {
             if (Distance < 25)
             {
                 if (Distance > 2)
                 {
                     LookPlayer.look = true;
-                    if (nxt <= Time.time)
+                    if (nextFire <= Time.time)
                     {
-                        nxt = Time.time + 0.5f;
+                        nextFire = Time.time + 0.5f;
                         Ai_Fire();
                     }
                 }
@@ -175,14 +175,14 @@ public class AI_Car : MonoBehaviour
     /// </summary>
     void GetPath()
     {
-        Transform[] path1 = pathGroup.GetComponentsInChildren<Transform>();
+        Transform[] PathTransforms = pathGroup.GetComponentsInChildren<Transform>();
         path = new List<Transform>();
 
-        foreach (Transform path2 in path1)
+        foreach (Transform path_obj in PathTransforms)
         {
-            if (path2 != transform)
+            if (path_obj != transform)
             {
-                path.Add(path2);
+                path.Add(path_obj);
             }
         }
     }
@@ -289,7 +289,7 @@ public class AI_Car : MonoBehaviour
             this.transform.rotation = MyOldRotation;
            curentObj = DefaultValue;
            IsRunnable = true;
-            Chase = true;
+            Patrol = true;
             Agent.enabled = false;
             LifeAI = 100;
             Demage = 25;
@@ -306,11 +306,11 @@ public class AI_Car : MonoBehaviour
 
             // Positions are rounded to two decimals, so a car that moved less than about 0.01
             // units in ResetTime seconds counts as stuck.
-            var XX = System.Math.Round(this.transform.position.x, 2);
-            var ZZ = System.Math.Round(this.transform.position.z, 2);
-            var XX1 = System.Math.Round(MyLastPosition.x, 2);
-            var ZZ1 = System.Math.Round(MyLastPosition.z, 2);
-            if (XX1 == XX && ZZ1 == ZZ)
+            var x = System.Math.Round(this.transform.position.x, 2);
+            var z = System.Math.Round(this.transform.position.z, 2);
+            var lastX = System.Math.Round(MyLastPosition.x, 2);
+            var lastZ = System.Math.Round(MyLastPosition.z, 2);
+            if (lastX == x && lastZ == z)
             {
                 Reset = true;
                 ResetMe();
@@ -333,11 +333,11 @@ public class AI_Car : MonoBehaviour
     {
         GameObject Flash = Instantiate(Muzzle, Gun_EndPosition.position, Gun_EndPosition.rotation);
 
-        Transform tmpRocket = Instantiate(Bullet.transform, Gun_EndPosition.position, Gun_EndPosition.rotation);
+        Transform bullet = Instantiate(Bullet.transform, Gun_EndPosition.position, Gun_EndPosition.rotation);
 
-        if (tmpRocket.GetComponent<Rigidbody>())
+        if (bullet.GetComponent<Rigidbody>())
 
-            tmpRocket.GetComponent<Rigidbody>().AddForce(Gun_EndPosition.forward * ForceShoot);
+            bullet.GetComponent<Rigidbody>().AddForce(Gun_EndPosition.forward * ForceShoot);
 
         if (Flash)
             Destroy(Flash, MuzzleLifeTime);

@@ -34,14 +34,14 @@ public class CharacterWalkinggirl : MonoBehaviour
     void GetPath()
     {
         // pathGroup's own transform is included as a waypoint; only this walker is excluded.
-        Transform[] path1 = pathGroup.GetComponentsInChildren<Transform>();
+        Transform[] PathTransforms = pathGroup.GetComponentsInChildren<Transform>();
         path = new List<Transform>();
 
-        foreach (Transform path2 in path1)
+        foreach (Transform path_obj in PathTransforms)
         {
-            if (path2 != transform)
+            if (path_obj != transform)
             {
-                path.Add(path2);
+                path.Add(path_obj);
             }
         }
     }
@@ -120,12 +120,12 @@ public class CharacterWalkinggirl : MonoBehaviour
                 StartCoroutine("AccidentCheck");
                 this.GetComponent<Animation>().Stop("C1");
                 this.GetComponent<Animation>().Play("death");
-                GameObject t = GameObject.Find("forSound");
-                if (t)
+                GameObject forSound = GameObject.Find("forSound");
+                if (forSound)
                 {
-                    BGSound p = t.GetComponent<BGSound>();
-                    if (p)
-                        p.CharacteGirlON();
+                    BGSound BGObj = forSound.GetComponent<BGSound>();
+                    if (BGObj)
+                        BGObj.CharacteGirlON();
                 }
 
                 Reset = false;
