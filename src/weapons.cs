@@ -29,7 +29,7 @@ public class weapons : MonoBehaviour {
 
     public static weapons instance;
 
-    float nxt, Next;
+    float nextBullet, nextMissile;
 
     public BGSound Sound;
 	// Use this for initialization
@@ -67,9 +67,9 @@ public class weapons : MonoBehaviour {
         if(FireC)
         {
             // Fires at most every 0.2 seconds; the FireRate field is not used here.
-            if (nxt <= Time.time)
+            if (nextBullet <= Time.time)
             {
-                nxt = Time.time + 0.2f;
+                nextBullet = Time.time + 0.2f;
                 Fire_Bullet();
             }
         }
@@ -90,22 +90,22 @@ public class weapons : MonoBehaviour {
     {
         for (int i = 0; i < GunEnd_position.Length; i++)
         {
-            GameObject Go = Instantiate(Muzzle, GunEnd_position[i].position, GunEnd_position[i].rotation);
-            Transform Missile_ = Instantiate(Missile, GunEnd_position[i].position, GunEnd_position[i].rotation);
+            GameObject muzzle = Instantiate(Muzzle, GunEnd_position[i].position, GunEnd_position[i].rotation);
+            Transform bullet = Instantiate(Missile, GunEnd_position[i].position, GunEnd_position[i].rotation);
 
             Sound.Fire_Gun();
 
-            if (Missile_.GetComponent<Rigidbody>())
+            if (bullet.GetComponent<Rigidbody>())
             {
-                Missile_.GetComponent<Rigidbody>().AddForce(GunEnd_position[i].forward * ForceShoot);
+                bullet.GetComponent<Rigidbody>().AddForce(GunEnd_position[i].forward * ForceShoot);
                 // Bullets are removed after 2 seconds whether or not they hit.
-                Destroy(Missile_.gameObject, 2);
+                Destroy(bullet.gameObject, 2);
             }
 
 
-            if (Go)
+            if (muzzle)
             {
-                Destroy(Go, MuzzleLifeTime);
+                Destroy(muzzle, MuzzleLifeTime);
             }
         }
     }
@@ -123,11 +123,11 @@ public class weapons : MonoBehaviour {
     {
         for (int i = 0; i < Missile_End_Position.Length; i++)
         {
-            GameObject Go = Instantiate(Missile_Muzzle, Missile_End_Position[i].position, Missile_End_Position[i].rotation);
+            GameObject muzzle = Instantiate(Missile_Muzzle, Missile_End_Position[i].position, Missile_End_Position[i].rotation);
             Sound.missile_Fire_Sound();
-            if (Go)
+            if (muzzle)
             {
-                Destroy(Go, MuzzleLifeTime);
+                Destroy(muzzle, MuzzleLifeTime);
             }
         }
         Debug.Log(Shoot_Target);
@@ -161,10 +161,10 @@ public class weapons : MonoBehaviour {
     }
     public void Missile_Fire()
     {
-        if (Next <= Time.time)
+        if (nextMissile <= Time.time)
         {
             // Missiles fire at most once every 1.3 seconds.
-            Next = Time.time + 1.3f;
+            nextMissile = Time.time + 1.3f;
             Fire_Missile();
         }
     }
