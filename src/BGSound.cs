@@ -23,7 +23,7 @@ public class BGSound : MonoBehaviour {
     public float CurentSpeed;
     public int MAXSPEED = 270;
     private static BGSound instance = null;
-    bool liver;
+    bool enginePlaying;
     public static BGSound Instance { get {  return instance; } }
     private void Awake()
     {
@@ -47,7 +47,7 @@ public class BGSound : MonoBehaviour {
     {
         // Engine pitch scales with speed, e.g. 135 of MAXSPEED 270 gives pitch 0.5; only updated
         // while the engine sound is on.
-        if (liver)
+        if (enginePlaying)
             TruckEngine.pitch = CurentSpeed / MAXSPEED;
 
     }
@@ -89,19 +89,19 @@ public class BGSound : MonoBehaviour {
     public void EnginePlay()
     {
         TruckEngine.Play();
-        liver = true;
+        enginePlaying = true;
     }
 
     public void EngineStop()
     {
         TruckEngine.Stop();
-        liver = false;
+        enginePlaying = false;
     }
 
     public void AccidentPlay()
     {
-        int Tmp = Random.Range(0,2);
-        if(Tmp == 0)
+        int impact = Random.Range(0,2);
+        if(impact == 0)
         CarImpact1.Play();
         else
             CarImpact2.Play();
@@ -109,9 +109,9 @@ public class BGSound : MonoBehaviour {
 
     public void BTEffect()
     {
-        int Tmp = PlayerPrefs.GetInt("sound2");
+        int sound2 = PlayerPrefs.GetInt("sound2");
         // A saved "sound2" value of 1 mutes button clicks.
-        if(Tmp  != 1)
+        if(sound2  != 1)
         BTSound.Play();
     }
 

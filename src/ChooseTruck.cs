@@ -29,15 +29,15 @@ public class ChooseTruck : MonoBehaviour
     void ClickSound()
     {
 
-        int Tmp = PlayerPrefs.GetInt("sound2");
-        if (Tmp != 1)
+        int sound2 = PlayerPrefs.GetInt("sound2");
+        if (sound2 != 1)
         {
-            GameObject t = GameObject.Find("forSound");
-            if (t)
+            GameObject forSound = GameObject.Find("forSound");
+            if (forSound)
             {
-                BGSound p = t.GetComponent<BGSound>();
-                if (p)
-                    p.BTEffect();
+                BGSound BGObj = forSound.GetComponent<BGSound>();
+                if (BGObj)
+                    BGObj.BTEffect();
             }
         }
     }
