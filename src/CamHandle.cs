@@ -18,23 +18,23 @@ public class CamHandle : MonoBehaviour
 
     public static CamHandle instance;
 
-    int k;
+    int carIndex;
 
     // Use this for initialization
     void Start()
     {
         instance = this;
-        k = PlayerPrefs.GetInt("UserCar");
+        carIndex = PlayerPrefs.GetInt("UserCar");
         foreach (GameObject t in UserCar)
         {
             t.SetActive(false);
         }
 
         // Only the chosen car stays active; a saved index past the array end would throw here.
-        UserCar[k].SetActive(true);
-        FindObjectOfType<RCC_Camera>().playerCar = UserCar[k].transform;
-        this.transform.position = UserCar[k].transform.position;
-        this.transform.rotation = UserCar[k].transform.rotation;
+        UserCar[carIndex].SetActive(true);
+        FindObjectOfType<RCC_Camera>().playerCar = UserCar[carIndex].transform;
+        this.transform.position = UserCar[carIndex].transform.position;
+        this.transform.rotation = UserCar[carIndex].transform.rotation;
     }
 
     //make camera at late update
@@ -44,7 +44,7 @@ public class CamHandle : MonoBehaviour
         float rotationAngle = rotationVector.y;
 
         //calculate height
-        float currentHeight = UserCar[k].transform.position.y + height;
+        float currentHeight = UserCar[carIndex].transform.position.y + height;
 
         //get current euler angle
         float euler_angle_y = transform.eulerAngles.y;
@@ -62,7 +62,7 @@ public class CamHandle : MonoBehaviour
         Quaternion euler_rotation = Quaternion.Euler(0, euler_angle_y, 0);
 
         //set possition of transform axis
-        transform.position = UserCar[k].transform.position;
+        transform.position = UserCar[carIndex].transform.position;
 
         //reverse vector of transform axis
         transform.position -= euler_rotation * Vector3.forward * distance;
@@ -71,26 +71,26 @@ public class CamHandle : MonoBehaviour
         transform.position = new Vector3(transform.position.x, current_height, transform.position.z);
 
         //make transform looking at y axis
-        transform.LookAt(UserCar[k].transform);
+        transform.LookAt(UserCar[carIndex].transform);
     }
 
     void FixedUpdate()
     {
-        if (UserCar[k].transform.InverseTransformDirection(UserCar[k].GetComponent<Rigidbody>().velocity).z < -0.3f)
+        if (UserCar[carIndex].transform.InverseTransformDirection(UserCar[carIndex].GetComponent<Rigidbody>().velocity).z < -0.3f)
         {
             // When the car reverses faster than 0.3 units/s, the target angle is turned 140
             // degrees so the camera swings round to show where it is heading.
-            rotationVector.y = UserCar[k].transform.eulerAngles.y + 140;
+            rotationVector.y = UserCar[carIndex].transform.eulerAngles.y + 140;
         }
         else
         {
-            rotationVector.y = UserCar[k].transform.eulerAngles.y;
+            rotationVector.y = UserCar[carIndex].transform.eulerAngles.y;
         }
 
 
-        float acc = UserCar[k].GetComponent<Rigidbody>().velocity.magnitude;
+        float speed = UserCar[carIndex].GetComponent<Rigidbody>().velocity.magnitude;
         // Field of view widens with speed, e.g. 20 m/s gives 50 + 10 = 60 degrees.
-        GetComponent<Camera>().fieldOfView = DefaultFOV + acc * zoomRacio;
+        GetComponent<Camera>().fieldOfView = DefaultFOV + speed * zoomRacio;
     }
 
     public void CamClick()

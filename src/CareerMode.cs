@@ -67,7 +67,7 @@ public class CareerMode : MonoBehaviour
 	public int timer=180;
 
 	public GameObject[] UserCar;
-	int k;
+	int carIndex;
 
 	void Start () 
 	{
@@ -80,7 +80,7 @@ public class CareerMode : MonoBehaviour
 
 		// This is the index into UserCar and must be within that array, since every level setup
 		// and TargetOKClick use it.
-		k = PlayerPrefs.GetInt ("UserCar");
+		carIndex = PlayerPrefs.GetInt ("UserCar");
 
 		// These toggle keys are forced back to 0 on every scene load, so each driving toggle
 		// restarts its cycle from the first state, whatever was saved before.
@@ -303,8 +303,8 @@ public class CareerMode : MonoBehaviour
 		{
 			// This is a local position, so it is relative to the car's current parent.
 			// TargetOKClick detaches the car only after this point.
-			UserCar[k].transform.localPosition = new Vector3 (-423.1f, -8.86f,202.1f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 90, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-423.1f, -8.86f,202.1f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 5;
 			timer = 0;
 			StartCoroutine ("gotimer1");
@@ -313,8 +313,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 2)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-360.45f, -8.916f,176.2f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 0, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-360.45f, -8.916f,176.2f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 0, 0);
 			TargetCP = 7;
 			timer = 0;
 			StartCoroutine ("gotimer1");
@@ -323,8 +323,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 3)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-360.45f, -8.916f,176.2f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 0, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-360.45f, -8.916f,176.2f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 0, 0);
 			TargetCP = 9;
 			timer = 0;
 			StartCoroutine ("gotimer1");
@@ -333,8 +333,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 4)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-397.5f, -8.916f,244.44f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 90, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-397.5f, -8.916f,244.44f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 12;
 			timer = 0;
 			StartCoroutine ("gotimer1");
@@ -343,8 +343,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 5)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-397.5f, -8.916f,289.4f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 90, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-397.5f, -8.916f,289.4f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 15;
 			timer = 0;
 			StartCoroutine ("gotimer1");
@@ -353,8 +353,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 6)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-397.5f, -8.916f,289.4f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 90, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-397.5f, -8.916f,289.4f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 5;
 			timer = 0;
 			StartCoroutine ("gotimer1");
@@ -363,8 +363,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 7)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-397.5f, -8.916f,289.4f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 90, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-397.5f, -8.916f,289.4f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 7;
 			timer = 0;
 			StartCoroutine ("gotimer1");
@@ -373,8 +373,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 8)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-421.6f, -8.916f,289.4f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 90, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-421.6f, -8.916f,289.4f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 9;
 			timer = 0;
 			StartCoroutine ("gotimer1");
@@ -383,8 +383,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 9)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-263.7f, -8.916f,137.356f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 90, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-263.7f, -8.916f,137.356f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 12;
 			timer = 0;
 			StartCoroutine ("gotimer1");
@@ -393,8 +393,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 10)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-102.5f, -8.916f,137.4f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 270, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-102.5f, -8.916f,137.4f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 270, 0);
 			TargetCP = 5;
 			timer = 80;
 			StartCoroutine ("gotimer2");
@@ -403,8 +403,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 11)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-274.962f, -8.916f,158.44f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 270, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-274.962f, -8.916f,158.44f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 270, 0);
 			TargetCP = 5;
 			timer = 130;
 			StartCoroutine ("gotimer2");
@@ -413,8 +413,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 12)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-360.78f, -8.916f,130.513f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 0, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-360.78f, -8.916f,130.513f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 0, 0);
 			TargetCP = 5;
 			timer = 100;
 			StartCoroutine ("gotimer2");
@@ -423,8 +423,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 13)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-360.516f, -8.916f,192.6f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 0, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-360.516f, -8.916f,192.6f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 0, 0);
 			TargetCP = 7;
 			timer = 200;
 			StartCoroutine ("gotimer2");
@@ -433,8 +433,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 14)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-99.9f, -8.916f,137.7f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 270, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-99.9f, -8.916f,137.7f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 270, 0);
 			TargetCP = 7;
 			timer = 180;
 			StartCoroutine ("gotimer2");
@@ -443,8 +443,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 15)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-99.9f, -8.916f,137.7f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 270, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-99.9f, -8.916f,137.7f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 270, 0);
 			TargetCP = 10;
 			timer = 250;
 			StartCoroutine ("gotimer2");
@@ -453,8 +453,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 16)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-99.9f, -8.916f,137.7f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 270, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-99.9f, -8.916f,137.7f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 270, 0);
 			TargetCP = 9;
 			timer = 220;
 			StartCoroutine ("gotimer2");
@@ -463,8 +463,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 17)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-99.9f, -8.916f,137.7f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 270, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-99.9f, -8.916f,137.7f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 270, 0);
 			TargetCP = 8;
 			timer = 150;
 			StartCoroutine ("gotimer2");
@@ -473,8 +473,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 18)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 90, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 15;
 			timer = 320;
 			StartCoroutine ("gotimer2");
@@ -483,8 +483,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 19)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 90, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 15;
 			timer = 320;
 			StartCoroutine ("gotimer2");
@@ -493,8 +493,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 20)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 90, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 20;
 			timer = 280;
 			StartCoroutine ("gotimer2");
@@ -503,8 +503,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 21)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 90, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 25;
 			timer = 310;
 			StartCoroutine ("gotimer2");
@@ -513,8 +513,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 22)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 90, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 30;
 			timer = 350;
 			StartCoroutine ("gotimer2");
@@ -523,8 +523,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 23)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 90, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 30;
 			timer = 380;
 			StartCoroutine ("gotimer2");
@@ -533,8 +533,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 24)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 90, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 30;
 			timer = 380;
 			StartCoroutine ("gotimer2");
@@ -543,8 +543,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 25)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 90, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 40;
 			timer = 400;
 			StartCoroutine ("gotimer2");
@@ -553,8 +553,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 26)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 90, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 35;
 			timer = 0;
 			StartCoroutine ("gotimer1");
@@ -563,8 +563,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 27)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 90, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 35;
 			timer = 300;
 			StartCoroutine ("gotimer2");
@@ -573,8 +573,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 28)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 90, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 50;
 			timer = 450;
 			StartCoroutine ("gotimer2");
@@ -583,8 +583,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 29)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 90, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 35;
 			timer = 400;
 			StartCoroutine ("gotimer2");
@@ -593,8 +593,8 @@ public class CareerMode : MonoBehaviour
 		}
 		else if(LevelNo == 30)
 		{
-			UserCar[k].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
-			UserCar[k].transform.localRotation = Quaternion.Euler (0, 90, 0);
+			UserCar[carIndex].transform.localPosition = new Vector3 (-233.9f, -8.916f,137.7f);
+			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 40;
 			timer = 450;
 			StartCoroutine ("gotimer2");
@@ -651,7 +651,7 @@ public class CareerMode : MonoBehaviour
 	{
 		// Detaching keeps the car's world pose but stops it from following its former parent once
 		// driving starts.
-		UserCar[k].transform.parent = null;	
+		UserCar[carIndex].transform.parent = null;	
 		TargetCanvas.enabled = false;
 		// For example, 3 of 12 checkpoints reads ": 03/12".
 		CheckPointText.text = ": " + CurrentCheckPoint.ToString("00") + "/" + TargetCP.ToString("00");
@@ -772,7 +772,7 @@ public class CareerMode : MonoBehaviour
 	public void Fire_On()
 	{
 		// This uses CamHandle's car array and re-reads the UserCar key, not the UserCar array and
-		// k held by this class.
+		// carIndex held by this class.
 		GetComponent<CamHandle>().UserCar[PlayerPrefs.GetInt ("UserCar")].GetComponent<DriveMe>().Fire.Fire_On();
 	}
 
