@@ -186,11 +186,11 @@ public class CareerMode : MonoBehaviour
 				GameObject forSound = GameObject.Find ("forSound");
 				if(forSound)
 				{
-					BGSound BGSouond = forSound.GetComponent<BGSound>();
-					if(BGSouond)
+					BGSound BGObj = forSound.GetComponent<BGSound>();
+					if(BGObj)
 					{
-						BGSouond.bgStop();
-						BGSouond.PlayAreaPlay();
+						BGObj.bgStop();
+						BGObj.PlayAreaPlay();
 				
 					}
 				}
@@ -200,11 +200,11 @@ public class CareerMode : MonoBehaviour
 				GameObject forSound = GameObject.Find ("forSound");
 				if(forSound)
 				{
-					BGSound BGSouond = forSound.GetComponent<BGSound>();
-					if(BGSouond)
+					BGSound BGObj = forSound.GetComponent<BGSound>();
+					if(BGObj)
 					{
-						BGSouond.bgStop();
-						BGSouond.PlayAreaStop();
+						BGObj.bgStop();
+						BGObj.PlayAreaStop();
 
 					}
 				}	
@@ -222,11 +222,11 @@ public class CareerMode : MonoBehaviour
 				GameObject forSound = GameObject.Find ("forSound");
 				if(forSound)
 				{
-					BGSound BGSouond = forSound.GetComponent<BGSound>();
-					if(BGSouond)
+					BGSound BGObj = forSound.GetComponent<BGSound>();
+					if(BGObj)
 					{
-						BGSouond.EnginePlay();
-						BGSouond.TruckEngineStart.Play ();
+						BGObj.EnginePlay();
+						BGObj.TruckEngineStart.Play ();
 
 					}
 				}
@@ -236,10 +236,10 @@ public class CareerMode : MonoBehaviour
 				GameObject forSound = GameObject.Find ("forSound");
 				if(forSound)
 				{
-					BGSound BGSouond = forSound.GetComponent<BGSound>();
-					if(BGSouond)
+					BGSound BGObj = forSound.GetComponent<BGSound>();
+					if(BGObj)
 					{
-						BGSouond.EngineStop();
+						BGObj.EngineStop();
 
 					}
 				}	
@@ -307,7 +307,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 5;
 			timer = 0;
-			StartCoroutine ("gotimer1");
+			StartCoroutine ("CountUpTimer");
 			GetComponent<GameOver>().TimeOn = false;
 			GetComponent<GameOver>().starscore = 200;
 		}
@@ -317,7 +317,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 0, 0);
 			TargetCP = 7;
 			timer = 0;
-			StartCoroutine ("gotimer1");
+			StartCoroutine ("CountUpTimer");
 			GetComponent<GameOver>().TimeOn = false;
 			GetComponent<GameOver>().starscore = 300;
 		}
@@ -327,7 +327,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 0, 0);
 			TargetCP = 9;
 			timer = 0;
-			StartCoroutine ("gotimer1");
+			StartCoroutine ("CountUpTimer");
 			GetComponent<GameOver>().TimeOn = false;
 			GetComponent<GameOver>().starscore = 300;
 		}
@@ -337,7 +337,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 12;
 			timer = 0;
-			StartCoroutine ("gotimer1");
+			StartCoroutine ("CountUpTimer");
 			GetComponent<GameOver>().TimeOn = false;
 			GetComponent<GameOver>().starscore = 250;
 		}
@@ -347,7 +347,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 15;
 			timer = 0;
-			StartCoroutine ("gotimer1");
+			StartCoroutine ("CountUpTimer");
 			GetComponent<GameOver>().TimeOn = false;
 			GetComponent<GameOver>().starscore = 280;
 		}
@@ -357,7 +357,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 5;
 			timer = 0;
-			StartCoroutine ("gotimer1");
+			StartCoroutine ("CountUpTimer");
 			GetComponent<GameOver>().TimeOn = false;
 			GetComponent<GameOver>().starscore = 150;
 		}
@@ -367,7 +367,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 7;
 			timer = 0;
-			StartCoroutine ("gotimer1");
+			StartCoroutine ("CountUpTimer");
 			GetComponent<GameOver>().TimeOn = false;
 			GetComponent<GameOver>().starscore = 180;
 		}
@@ -377,7 +377,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 9;
 			timer = 0;
-			StartCoroutine ("gotimer1");
+			StartCoroutine ("CountUpTimer");
 			GetComponent<GameOver>().TimeOn = false;
 			GetComponent<GameOver>().starscore = 180;
 		}
@@ -387,7 +387,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 12;
 			timer = 0;
-			StartCoroutine ("gotimer1");
+			StartCoroutine ("CountUpTimer");
 			GetComponent<GameOver>().TimeOn = false;
 			GetComponent<GameOver>().starscore = 250;
 		}
@@ -397,7 +397,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 270, 0);
 			TargetCP = 5;
 			timer = 80;
-			StartCoroutine ("gotimer2");
+			StartCoroutine ("CountDownTimer");
 			GetComponent<GameOver>().TimeOn = true;
 			GetComponent<GameOver>().starscore = 120;
 		}
@@ -407,7 +407,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 270, 0);
 			TargetCP = 5;
 			timer = 130;
-			StartCoroutine ("gotimer2");
+			StartCoroutine ("CountDownTimer");
 			GetComponent<GameOver>().TimeOn = true;
 			GetComponent<GameOver>().starscore = 180;
 		}
@@ -417,7 +417,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 0, 0);
 			TargetCP = 5;
 			timer = 100;
-			StartCoroutine ("gotimer2");
+			StartCoroutine ("CountDownTimer");
 			GetComponent<GameOver>().TimeOn = true;
 			GetComponent<GameOver>().starscore = 180;
 		}
@@ -427,7 +427,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 0, 0);
 			TargetCP = 7;
 			timer = 200;
-			StartCoroutine ("gotimer2");
+			StartCoroutine ("CountDownTimer");
 			GetComponent<GameOver>().TimeOn = true;
 			GetComponent<GameOver>().starscore = 400;
 		}
@@ -437,7 +437,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 270, 0);
 			TargetCP = 7;
 			timer = 180;
-			StartCoroutine ("gotimer2");
+			StartCoroutine ("CountDownTimer");
 			GetComponent<GameOver>().TimeOn = true;
 			GetComponent<GameOver>().starscore = 350;
 		}
@@ -447,7 +447,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 270, 0);
 			TargetCP = 10;
 			timer = 250;
-			StartCoroutine ("gotimer2");
+			StartCoroutine ("CountDownTimer");
 			GetComponent<GameOver>().TimeOn = true;
 			GetComponent<GameOver>().starscore = 400;
 		}
@@ -457,7 +457,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 270, 0);
 			TargetCP = 9;
 			timer = 220;
-			StartCoroutine ("gotimer2");
+			StartCoroutine ("CountDownTimer");
 			GetComponent<GameOver>().TimeOn = true;
 			GetComponent<GameOver>().starscore = 400;
 		}
@@ -467,7 +467,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 270, 0);
 			TargetCP = 8;
 			timer = 150;
-			StartCoroutine ("gotimer2");
+			StartCoroutine ("CountDownTimer");
 			GetComponent<GameOver>().TimeOn = true;
 			GetComponent<GameOver>().starscore = 400;
 		}
@@ -477,7 +477,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 15;
 			timer = 320;
-			StartCoroutine ("gotimer2");
+			StartCoroutine ("CountDownTimer");
 			GetComponent<GameOver>().TimeOn = true;
 			GetComponent<GameOver>().starscore = 500;
 		}
@@ -487,7 +487,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 15;
 			timer = 320;
-			StartCoroutine ("gotimer2");
+			StartCoroutine ("CountDownTimer");
 			GetComponent<GameOver>().TimeOn = true;
 			GetComponent<GameOver>().starscore = 500;
 		}
@@ -497,7 +497,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 20;
 			timer = 280;
-			StartCoroutine ("gotimer2");
+			StartCoroutine ("CountDownTimer");
 			GetComponent<GameOver>().TimeOn = true;
 			GetComponent<GameOver>().starscore = 500;
 		}
@@ -507,7 +507,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 25;
 			timer = 310;
-			StartCoroutine ("gotimer2");
+			StartCoroutine ("CountDownTimer");
 			GetComponent<GameOver>().TimeOn = true;
 			GetComponent<GameOver>().starscore = 500;
 		}
@@ -517,7 +517,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 30;
 			timer = 350;
-			StartCoroutine ("gotimer2");
+			StartCoroutine ("CountDownTimer");
 			GetComponent<GameOver>().TimeOn = true;
 			GetComponent<GameOver>().starscore = 500;
 		}
@@ -527,7 +527,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 30;
 			timer = 380;
-			StartCoroutine ("gotimer2");
+			StartCoroutine ("CountDownTimer");
 			GetComponent<GameOver>().TimeOn = true;
 			GetComponent<GameOver>().starscore = 500;
 		}
@@ -537,7 +537,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 30;
 			timer = 380;
-			StartCoroutine ("gotimer2");
+			StartCoroutine ("CountDownTimer");
 			GetComponent<GameOver>().TimeOn = true;
 			GetComponent<GameOver>().starscore = 500;
 		}
@@ -547,7 +547,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 40;
 			timer = 400;
-			StartCoroutine ("gotimer2");
+			StartCoroutine ("CountDownTimer");
 			GetComponent<GameOver>().TimeOn = true;
 			GetComponent<GameOver>().starscore = 400;
 		}
@@ -557,7 +557,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 35;
 			timer = 0;
-			StartCoroutine ("gotimer1");
+			StartCoroutine ("CountUpTimer");
 			GetComponent<GameOver>().TimeOn = false;
 			GetComponent<GameOver>().starscore = 500;
 		}
@@ -567,7 +567,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 35;
 			timer = 300;
-			StartCoroutine ("gotimer2");
+			StartCoroutine ("CountDownTimer");
 			GetComponent<GameOver>().TimeOn = true;
 			GetComponent<GameOver>().starscore = 500;
 		}
@@ -577,7 +577,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 50;
 			timer = 450;
-			StartCoroutine ("gotimer2");
+			StartCoroutine ("CountDownTimer");
 			GetComponent<GameOver>().TimeOn = true;
 			GetComponent<GameOver>().starscore = 650;
 		}
@@ -587,7 +587,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 35;
 			timer = 400;
-			StartCoroutine ("gotimer2");
+			StartCoroutine ("CountDownTimer");
 			GetComponent<GameOver>().TimeOn = true;
 			GetComponent<GameOver>().starscore = 600;
 		}
@@ -597,7 +597,7 @@ public class CareerMode : MonoBehaviour
 			UserCar[carIndex].transform.localRotation = Quaternion.Euler (0, 90, 0);
 			TargetCP = 40;
 			timer = 450;
-			StartCoroutine ("gotimer2");
+			StartCoroutine ("CountDownTimer");
 			GetComponent<GameOver>().TimeOn = true;
 			GetComponent<GameOver>().starscore = 700;
 		}		
@@ -675,7 +675,7 @@ public class CareerMode : MonoBehaviour
 	/// <summary>
 	/// This counts up once per scaled second and never ends, with no limit here.
 	/// </summary>
-	IEnumerator gotimer1 () {
+	IEnumerator CountUpTimer () {
 		time.transform.parent.gameObject.SetActive (true);	
 		while (true) {
 
@@ -685,7 +685,7 @@ public class CareerMode : MonoBehaviour
 	}
 
 
-	IEnumerator gotimer2 () {
+	IEnumerator CountDownTimer () {
 		time.transform.parent.gameObject.SetActive (true);	
 		while (true) {
 
@@ -699,9 +699,9 @@ public class CareerMode : MonoBehaviour
 				TimesUpCanvas.enabled = true;	
 
 				GameObject forSound = GameObject.Find ("forSound");
-				BGSound BGSouond = forSound.GetComponent<BGSound> ();
-				BGSouond.EngineStop ();
-				BGSouond.PlayAreaStop ();
+				BGSound BGObj = forSound.GetComponent<BGSound> ();
+				BGObj.EngineStop ();
+				BGObj.PlayAreaStop ();
 
 			}
 		}
@@ -719,8 +719,8 @@ public class CareerMode : MonoBehaviour
 			BoosterB.interactable = false;
 
 			GameObject User = GameObject.FindWithTag("UserCar");
-			DriveMe Dninfi = User.GetComponent<DriveMe>();
-			Dninfi.BusterStart (); 
+			DriveMe PlayerSc = User.GetComponent<DriveMe>();
+			PlayerSc.BusterStart (); 
 
 			gas123.interactable = false;
 			brack123.interactable = false;
@@ -751,8 +751,8 @@ public class CareerMode : MonoBehaviour
 	{
 		ClickSound ();
 		GameObject User = GameObject.FindWithTag("UserCar");
-		DriveMe Dninfi = User.GetComponent<DriveMe>();
-		Dninfi.ResetCar (); 
+		DriveMe PlayerSc = User.GetComponent<DriveMe>();
+		PlayerSc.ResetCar (); 
 	}
 
 	void ClickSound()
@@ -760,10 +760,10 @@ public class CareerMode : MonoBehaviour
 		GameObject forSound = GameObject.Find("forSound");
 		if(forSound)
 		{
-			BGSound BGSouond = forSound.GetComponent<BGSound>();
-			if(BGSouond)
+			BGSound BGObj = forSound.GetComponent<BGSound>();
+			if(BGObj)
 			{
-				BGSouond.BTEffect();
+				BGObj.BTEffect();
 
 			}
 		}
@@ -1011,8 +1011,8 @@ public class CareerMode : MonoBehaviour
 	public void PlaneClick()
 	{
 		GameObject User = GameObject.FindWithTag("UserCar");
-		DriveMe D = User.GetComponent<DriveMe>();
-		D.PlaneTakeClick (); 
+		DriveMe PlayerSc = User.GetComponent<DriveMe>();
+		PlayerSc.PlaneTakeClick (); 
 	}
 
 	/// <summary>

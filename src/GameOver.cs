@@ -51,9 +51,9 @@ public class GameOver : MonoBehaviour
 		Time.timeScale = 0;
 		GameObject forSound = GameObject.Find ("forSound");
 		if (forSound) {
-			BGSound BGSouond = forSound.GetComponent<BGSound> ();
-			BGSouond.EngineStop ();
-			BGSouond.PlayAreaStop ();
+			BGSound BGObj = forSound.GetComponent<BGSound> ();
+			BGObj.EngineStop ();
+			BGObj.PlayAreaStop ();
 		}
 	}
 }
