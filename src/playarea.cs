@@ -32,7 +32,7 @@ public class playarea : MonoBehaviour {
     //fuel
     public Text Timer;
     public int TimeS;
-    int temptime;
+    int startTime;
 
     public Canvas LowFuelAlert;
     public Canvas NoInternetAlert;
@@ -46,7 +46,7 @@ public class playarea : MonoBehaviour {
     public Button RfuelB,DfuelB;
     void Start () {
         // Keeps the starting fuel time so refills can restore it or double it.
-        temptime = TimeS;
+        startTime = TimeS;
         // Resets the toggle states at scene start so each click handler begins from its first
         // state.
         PlayerPrefs.SetInt("auto0",0);
@@ -118,10 +118,10 @@ public class playarea : MonoBehaviour {
     /// </summary>
     void VolumeONOFF()
     {
-        int FX = PlayerPrefs.GetInt("soundImage");
+        int VolumeC = PlayerPrefs.GetInt("soundImage");
 
         //for sound
-        if (FX != 1)
+        if (VolumeC != 1)
         {
             GameObject forSound = GameObject.Find("forSound");
             if (forSound)
@@ -157,9 +157,9 @@ public class playarea : MonoBehaviour {
     /// </summary>
     void VolumeONOFF1()
     {
-        int FX = PlayerPrefs.GetInt("soundImage1");
+        int VolumeC = PlayerPrefs.GetInt("soundImage1");
 
-        if (FX != 1)
+        if (VolumeC != 1)
         {
             GameObject forSound = GameObject.Find("forSound");
             if (forSound)
@@ -189,9 +189,9 @@ public class playarea : MonoBehaviour {
     void Update () {
 
         // Formats the seconds as mm:ss, for example 125 becomes 02:05.
-        int timer = TimeS / 60;
-        int timer1 = TimeS % 60;
-        Timer.text = timer.ToString("00") + ":" + timer1.ToString("00");
+        int m_count = TimeS / 60;
+        int s_count = TimeS % 60;
+        Timer.text = m_count.ToString("00") + ":" + s_count.ToString("00");
     }
 
     void ClickSound()
@@ -250,7 +250,7 @@ public class playarea : MonoBehaviour {
         LowFuelAlert.enabled = false;
         Time.timeScale = 1;
         // Uses the saved start time, not the time left, so repeated refills do not compound.
-        TimeS = temptime * 2;
+        TimeS = startTime * 2;
         // Restarts the countdown because GoTimer stopped itself at zero.
         StartCoroutine("GoTimer");
     }
@@ -288,7 +288,7 @@ public class playarea : MonoBehaviour {
         RfuelB.interactable = true;
         LowFuelAlert.enabled = false;
         Time.timeScale = 1;
-        TimeS = temptime;
+        TimeS = startTime;
         StartCoroutine("GoTimer");
     }
 
@@ -434,14 +434,14 @@ public class playarea : MonoBehaviour {
         GameObject player = GameObject.FindWithTag("UserCar");
         RCC_CarControllerV3 rcc = player.GetComponent<RCC_CarControllerV3>();
         ClickSound();
-        int FX = PlayerPrefs.GetInt("abs1");
-        if(FX == 0)
+        int absonoff = PlayerPrefs.GetInt("abs1");
+        if(absonoff == 0)
         {
             AbsON.texture = abs2;
             PlayerPrefs.SetInt("abs1",1);
             rcc.ABS = true;
         }
-        else if(FX == 1)
+        else if(absonoff == 1)
         {
             AbsON.texture = abs1;
             PlayerPrefs.SetInt("abs1", 0);
@@ -455,8 +455,8 @@ public class playarea : MonoBehaviour {
         RCC_CarControllerV3 rcc = player.GetComponent<RCC_CarControllerV3>();
         ClickSound();
         // Here the stored flag 1 turns traction control off, the reverse of the ABS flag.
-        int FX = PlayerPrefs.GetInt("tc0");
-        if (FX == 0)
+        int tconoff = PlayerPrefs.GetInt("tc0");
+        if (tconoff == 0)
         {
             TcON.texture = tc2;
             PlayerPrefs.SetInt("tc0", 1);
@@ -476,20 +476,20 @@ public class playarea : MonoBehaviour {
         GameObject player = GameObject.FindWithTag("UserCar");
         RCC_CarControllerV3 rcc = player.GetComponent<RCC_CarControllerV3>();
         // Cycles AWD, then FWD, then RWD, saving the next step in "rear0".
-        int FX = PlayerPrefs.GetInt("rear0");
-        if (FX == 0)
+        int rearonoff = PlayerPrefs.GetInt("rear0");
+        if (rearonoff == 0)
         {
             Rear.texture = FXF;
             PlayerPrefs.SetInt("rear0", 1);
             rcc._wheelTypeChoise = RCC_CarControllerV3.WheelType.AWD;
         }
-        else if(FX == 1)
+        else if(rearonoff == 1)
         {
             Rear.texture = Front;
             PlayerPrefs.SetInt("rear0", 2);
             rcc._wheelTypeChoise = RCC_CarControllerV3.WheelType.FWD;
         }
-        else if(FX == 2)
+        else if(rearonoff == 2)
         {
             Rear.texture = rear1;
             PlayerPrefs.SetInt("rear0", 0);
@@ -523,8 +523,8 @@ public class playarea : MonoBehaviour {
         GameObject player = GameObject.FindWithTag("UserCar");
         RCC_CarControllerV3 rcc = player.GetComponent<RCC_CarControllerV3>();
 
-        int FX = PlayerPrefs.GetInt("auto0");
-        if (FX == 0)
+        int autoonoff = PlayerPrefs.GetInt("auto0");
+        if (autoonoff == 0)
         {
             Auto.texture = offroad;
             PlayerPrefs.SetInt("auto0", 1);
@@ -532,7 +532,7 @@ public class playarea : MonoBehaviour {
             PlayerPrefs.SetInt("rear0", 1);
             rcc._wheelTypeChoise = RCC_CarControllerV3.WheelType.AWD;
         }
-        else if (FX == 1)
+        else if (autoonoff == 1)
         {
             Auto.texture = none;
             PlayerPrefs.SetInt("auto0", 2);
@@ -540,7 +540,7 @@ public class playarea : MonoBehaviour {
             PlayerPrefs.SetInt("rear0", 2);
             rcc._wheelTypeChoise = RCC_CarControllerV3.WheelType.FWD;
         }
-        else if (FX == 2)
+        else if (autoonoff == 2)
         {
             Auto.texture = auto1;
             PlayerPrefs.SetInt("auto0", 0);
