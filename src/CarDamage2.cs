@@ -18,11 +18,11 @@ public class CarDamage2 : MonoBehaviour {
         GetComponent<DriveMe>().IsMainFan = false;
         GetComponent<DriveMe>().IsFan = true;
 
-        Fan[] F = GetComponentsInChildren<Fan>();
-        foreach( Fan F1 in F)
+        Fan[] fans = GetComponentsInChildren<Fan>();
+        foreach( Fan fan in fans)
         {
             // Clears every child Fan's Check counter so the fans behave as new.
-            F1.Check = 0;
+            fan.Check = 0;
         }
         GetComponent<DriveMe>().ResetPlaneImage();
     }

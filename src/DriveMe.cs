@@ -448,14 +448,14 @@ public class DriveMe : MonoBehaviour
                     GameObject sparks =
                         Instantiate(Resources.Load("Sparks"), contact.point, Quaternion.identity) as GameObject;
                     Destroy(sparks, 1f);
-                    Fan fans = collision.contacts[0].thisCollider.gameObject.GetComponentInChildren<Fan>();
+                    Fan fan = collision.contacts[0].thisCollider.gameObject.GetComponentInChildren<Fan>();
                     foreach (GameObject obj in particle)
                     {
                         obj.SetActive(false);
                     }
-                    if (fans != null)
+                    if (fan != null)
                     {
-                        fans.ItsMe();
+                        fan.ItsMe();
                     }
                     // Only hitting the main fan ends flight here; other fans just break off.
                     if (IsMainFan)

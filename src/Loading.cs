@@ -13,8 +13,8 @@ public class Loading : MonoBehaviour {
         // WaitForSeconds uses scaled time, so a time scale of 0 left over from a paused scene
         // would stall the counter.
         Time.timeScale = 1;
-        GameObject re = GameObject.Find("Add");
-        GoogleMobileAdsDemoScript ad = re.GetComponent<GoogleMobileAdsDemoScript>();
+        GameObject go = GameObject.Find("Add");
+        GoogleMobileAdsDemoScript ad = go.GetComponent<GoogleMobileAdsDemoScript>();
         ad.HideBannerAds();
         // 1 loads the career scene; any other value, including unset, loads "Main".
         if (PlayerPrefs.GetInt("CareerMode") == 1) {

@@ -94,9 +94,9 @@ public class Splash : MonoBehaviour
          
 		yield return new WaitForSeconds (0.01f);
 
-		GameObject go1 = GameObject.Find ("Add");
-		if (go1) {
-			GoogleMobileAdsDemoScript script = go1.GetComponent<GoogleMobileAdsDemoScript> ();
+		GameObject go = GameObject.Find ("Add");
+		if (go) {
+			GoogleMobileAdsDemoScript script = go.GetComponent<GoogleMobileAdsDemoScript> ();
 			if (script) {
 				script.showB ();
 			}
@@ -284,9 +284,9 @@ public class Splash : MonoBehaviour
 	public void RateUS ()
 	{
 		ClickSound ();
-		GameObject go12 = GameObject.Find ("Add");
-		if (go12) {
-			GoogleMobileAdsDemoScript script = go12.GetComponent<GoogleMobileAdsDemoScript> ();
+		GameObject go = GameObject.Find ("Add");
+		if (go) {
+			GoogleMobileAdsDemoScript script = go.GetComponent<GoogleMobileAdsDemoScript> ();
 			if (script) {
 				script.RateUsLink ();
 			}
@@ -296,9 +296,9 @@ public class Splash : MonoBehaviour
 	public void MoreGame ()
 	{
 		ClickSound ();
-		GameObject go12 = GameObject.Find ("Add");
-		if (go12) {
-			GoogleMobileAdsDemoScript script = go12.GetComponent<GoogleMobileAdsDemoScript> ();
+		GameObject go = GameObject.Find ("Add");
+		if (go) {
+			GoogleMobileAdsDemoScript script = go.GetComponent<GoogleMobileAdsDemoScript> ();
 			if (script) {
 				script.MoreGamesLink ();
 			}
@@ -308,9 +308,9 @@ public class Splash : MonoBehaviour
 	public void Exit_Open ()
 	{
 		ClickSound ();
-		GameObject go12 = GameObject.Find ("Add");
-		if (go12) {
-			GoogleMobileAdsDemoScript script = go12.GetComponent<GoogleMobileAdsDemoScript> ();
+		GameObject go = GameObject.Find ("Add");
+		if (go) {
+			GoogleMobileAdsDemoScript script = go.GetComponent<GoogleMobileAdsDemoScript> ();
 			if (script) {
 				script.Show_I ();
 			}
