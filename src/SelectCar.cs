@@ -109,12 +109,12 @@ public class SelectCar : MonoBehaviour
 	public void UnlockCarClick ()
 	{
 		BTSound ();
-		// Started by name, so it needs a coroutine called "checkInternetConnection2" on this
+		// Started by name, so it needs a coroutine called "checkInternetConnection" on this
 		// component.
-		StartCoroutine ("checkInternetConnection2");
+		StartCoroutine ("checkInternetConnection");
 	}
 
-	IEnumerator checkInternetConnection2 ()
+	IEnumerator checkInternetConnection ()
 	{
 		// With a connection the "Add" object shows its rewarded video; without one nothing more.
 		if (Application.internetReachability != NetworkReachability.NotReachable) {
