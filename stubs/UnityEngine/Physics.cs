@@ -54,7 +54,7 @@ namespace UnityEngine
     public struct ContactPoint
     {
         public Vector3 point, normal;
-        public Collider thisCollider, otherCollider;
+        public Collider thisCollider;
     }
 
     public class Collision
@@ -67,7 +67,7 @@ namespace UnityEngine
         public Collision(Collider thisCollider, Collider other, Vector3 point, Vector3 normal)
         {
             collider = other;
-            contacts = new[] { new ContactPoint { point = point, normal = normal, thisCollider = thisCollider, otherCollider = other } };
+            contacts = new[] { new ContactPoint { point = point, normal = normal, thisCollider = thisCollider } };
         }
     }
 
